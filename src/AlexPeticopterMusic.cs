@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Starts the copter music when the object appears.
+/// </summary>
+public class AlexPeticopterMusic : MonoBehaviour
+{
+    void Start()
+    {
+        AudioManager.Instance.PlayPeticopterMusic();
+    }
+}

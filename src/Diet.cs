@@ -1,0 +1,10 @@
+public enum Diet
+{
+	/// <summary>
+	/// Values follow declaration order, so insert new entries at the end.
+	/// </summary>
+	Onigiri,
+	Hamburger,
+	Omelette,
+	FishChips
+}

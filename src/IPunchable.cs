@@ -1,0 +1,7 @@
+public interface IPunchable
+{
+	/// <summary>
+	/// Called on the object that was struck by a punch.
+	/// </summary>
+	void OnPunch();
+}

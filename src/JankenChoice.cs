@@ -1,0 +1,6 @@
+public enum JankenChoice
+{
+	Rock,
+	Paper,
+	Scissors
+}

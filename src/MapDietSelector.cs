@@ -1,0 +1,31 @@
+using Assets.Scripts.Manager;
+using System;
+using UnityEngine;
+
+public class MapDietSelector : MonoBehaviour
+{
+    public MapDiet[] mapDiets;
+    private void Start()
+    {
+        Diet diet = OptionsManager.Diet;
+        // Classic mode allows only the vegan or hamburger map; any other diet falls back to
+        // hamburger.
+        if (Singleton<ModeSwapManager>.Instance.classicMode && diet != Diet.Vegan)
+        {
+            diet = Diet.Hamburger;
+        }
+        // Every variant whose diet differs is deactivated, so exactly the matching ones stay
+        // active.
+        foreach (var mapDiet in mapDiets)
+        {
+            mapDiet.gameObject.SetActive(mapDiet.diet == diet);
+        }
+    }
+
+    [Serializable]
+    public struct MapDiet
+    {
+        public Diet diet;
+        public GameObject gameObject;
+    }
+}

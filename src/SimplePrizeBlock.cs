@@ -1,0 +1,25 @@
+using Assets.Scripts.Manager;
+using UnityEngine;
+
+public class SimplePrizeBlock : MonoBehaviour, IBlockAction
+{
+    [SerializeField] private GameObject prizePrefab;
+    [SerializeField] private float itemPickDelay;
+
+    public GameObject PrizePrefab { get { return prizePrefab; } private set { } }
+
+    public void OnBlockUsed()
+    {
+        if (prizePrefab.TryGetComponent(out BuyableItem itemType) &&
+        (!Singleton<InventoryManager>.Instance.Collectibles().Contains(itemType.itemType) ||
+        !Singleton<InventoryManager>.Instance.HasItem(itemType.itemType)))
+        {
+            GameObject prize = Instantiate(prizePrefab, transform.position, new Quaternion());
+            if (prize.TryGetComponent(out BuyableItem item))
+            {
+                item.price = 0;
+                prize.AddComponent<PickDelay>().Delay(itemPickDelay);
+            }
+        }
+    }
+}
