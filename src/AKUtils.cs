@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Assets.Scripts.Alex;
-using Assets.Scripts.Alex.Tricks;
 using Assets.Scripts.Manager;
 using UnityEngine.Windows;
 

@@ -15,7 +15,7 @@ public abstract class AbstractDialogueManager : MonoBehaviour {
         StartConversation(dialogue, null, true, cinematicMovementType);
     }
 
-    public void StartConversation(IDialogue dialogue, Action callback, bool alexControlAfterConversation) {
+    public void StartConversation(IDialogue dialogue, Action callback, bool alexControlAfterConversation = true) {
         StartConversation(dialogue, callback, alexControlAfterConversation, CinematicMovementType.Idle);
     }
     

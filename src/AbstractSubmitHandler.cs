@@ -1,4 +1,3 @@
-using Beat;
 using UnityEngine;
 using UnityEngine.EventSystems;
 

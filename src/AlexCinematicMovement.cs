@@ -37,7 +37,7 @@ public class AlexCinematicMovement : MonoBehaviour
     }
 
     public void MoveToPosition(Vector3 position, CinematicMovementType movementType, Action callback,
-        HorizontalDirection targetDirection, CinematicMovementType afterMovementAnimation)
+        HorizontalDirection targetDirection = HorizontalDirection.None, CinematicMovementType afterMovementAnimation = CinematicMovementType.Idle)
     {
         originalFlipX = spriteRenderer.flipX;
 

@@ -6,6 +6,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.Serialization;
+using Manager = Assets.Scripts.Manager;
 
 public class BossBattle : AbstractSwap
 {

@@ -99,10 +99,10 @@ public class Dialogue : AbstractDialogue
                     if (!alexMovementController || alexMovementController.OnGround)
                     {
                         alreadyCollidedWithAlex = true;
-                        if (dialogueTrigger is DialogueTrigger.TriggerEnter)
+                        if (dialogueTrigger is DialogueTrigger.Collision)
                         {
                             dialogueManager.StartConversation(this);
-                            // The collider is removed so a TriggerEnter dialogue cannot start
+                            // The collider is removed so a Collision dialogue cannot start
                             // again.
                             Destroy(GetComponent<Collider2D>());
                         }

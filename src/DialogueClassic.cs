@@ -25,7 +25,7 @@ public class DialogueClassic : AbstractDialogue
     {
         if (enabled && collision.CompareTag("Player"))
         {
-            if (dialogueTrigger is DialogueTrigger.TriggerEnter)
+            if (dialogueTrigger is DialogueTrigger.Collision)
             {
                 // This looks for a 3D Collider, unlike the 2D trigger that calls this method.
                 Destroy(GetComponent<Collider>());

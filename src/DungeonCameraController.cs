@@ -33,11 +33,11 @@ public class DungeonCameraController : MonoBehaviour
         // A saved position from SavePosition wins over the inspector start.
         if (AlternativeStartingPosition != null)
         {
-            transform.SetPositionIgnoreZ(AlternativeStartingPosition.Value);
+            AKUtils.SetPositionIgnoreZ(transform, AlternativeStartingPosition.Value);
         }
         else
         {
-            transform.SetPositionIgnoreZ(startingPosition.position);
+            AKUtils.SetPositionIgnoreZ(transform, startingPosition.position);
         }
 
         CalculatePositions();
@@ -151,7 +151,7 @@ public class DungeonCameraController : MonoBehaviour
             {
                 // Arrival hands control back to Alex, re-enables the item selector and disables
                 // the previous room.
-                transform.SetPositionIgnoreZ(targetPos);
+                AKUtils.SetPositionIgnoreZ(transform, targetPos);
                 targetPosition = null;
                 AKUtils.RecoverAlexControl();
                 if (HudController.Instance)

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Axis = DirectionExtensions.Axis;
 
 public class DungeonDoor : MonoBehaviour
 {

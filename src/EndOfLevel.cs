@@ -70,8 +70,8 @@ public class EndOfLevel : MonoBehaviour {
         RuntimeAnimatorController customAnimatorController = null;
         Sprite retroSprite = null;
 
-        // Classic mode forces the hamburger icon unless the diet is Remake.
-        if (Singleton<ModeSwapManager>.Instance.classicMode && diet != Diet.Remake)
+        // Classic mode forces the hamburger icon unless the diet is Onigiri.
+        if (Singleton<ModeSwapManager>.Instance.classicMode && diet != Diet.Onigiri)
         {
             diet = Diet.Hamburger;
         }

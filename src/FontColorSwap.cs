@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Utils;
 
 // Controls text color on either retro or remake times
 public class FontColorSwap : AbstractSwap

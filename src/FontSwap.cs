@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Utils;
 
 // Controls the loaded font on either retro or remake times
 public class FontSwap : AbstractSwap

@@ -8,9 +8,9 @@ public class MapDietSelector : MonoBehaviour
     private void Start()
     {
         Diet diet = OptionsManager.Diet;
-        // Classic mode allows only the vegan or hamburger map; any other diet falls back to
+        // Classic mode allows only the onigiri or hamburger map; any other diet falls back to
         // hamburger.
-        if (Singleton<ModeSwapManager>.Instance.classicMode && diet != Diet.Vegan)
+        if (Singleton<ModeSwapManager>.Instance.classicMode && diet != Diet.Onigiri)
         {
             diet = Diet.Hamburger;
         }

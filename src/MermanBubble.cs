@@ -12,7 +12,7 @@ public class MermanBubble : MonoBehaviour
     {
         // Killing Alex does not destroy the bubble. It passes through mermen, the player and the
         // level end, and is destroyed by any other collider or when it leaves view.
-        if (collider.IsAlex())
+        if (AKUtils.IsAlex(collider))
             GameController.Instance.AlexDies();
         else if (!collider.TryGetComponent<EndOfLevel>(out _) && !collider.CompareTag("Merman") && !collider.CompareTag("Player"))
             Destroy(gameObject);

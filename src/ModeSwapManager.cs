@@ -2,7 +2,6 @@ using Assets.Scripts.Manager;
 using Assets.Scripts.UI;
 using Rewired;
 using UnityEngine;
-using Utils;
 
 public class ModeSwapManager : Singleton<ModeSwapManager>
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Rendering;
-using Utils;
 
 public class OrderInLayerSwap : AbstractSwap
 {

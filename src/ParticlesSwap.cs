@@ -1,12 +1,11 @@
 using UnityEngine;
-using Utils;
 
 public class ParticlesSwap : AbstractSwap
 {
     #region Serialized fields
 
     [SerializeField]
-    private SpawnType spawnType = SpawnType.AllSequentially;
+    private SpawnType spawnType = SpawnType.SpawnAll;
 
     [SerializeField]
     private GameObject[] retroParticles = null;
@@ -42,8 +41,8 @@ public class ParticlesSwap : AbstractSwap
 
     private void SpawnParticles(GameObject[] particles, Vector3 position)
     {
-        // Iterates through all particles if spawnType is AllSequentially
-        if (spawnType == SpawnType.AllSequentially)
+        // Iterates through all particles if spawnType is SpawnAll
+        if (spawnType == SpawnType.SpawnAll)
         {
             foreach (GameObject particle in particles)
             {

@@ -30,7 +30,7 @@ public class SwitchBlock : MonoBehaviour, ICollisionHandler
 
     private void OnTriggerEnter2D(Collider2D collider)
     {
-        if (ActivationType.AlexPlayerCollision.Equals(activationType) && collider.CompareTag("Player"))
+        if (ActivationType.CollisionWithAlex.Equals(activationType) && collider.CompareTag("Player"))
         {
             UseBlockActions();
         }
@@ -42,7 +42,7 @@ public class SwitchBlock : MonoBehaviour, ICollisionHandler
 
     private void OnCollisionEnter2D(Collision2D collision)
     {
-        if (ActivationType.AlexPlayerCollision.Equals(activationType) && collision.collider.CompareTag("Player"))
+        if (ActivationType.CollisionWithAlex.Equals(activationType) && collision.collider.CompareTag("Player"))
         {
             UseBlockActions();
         }

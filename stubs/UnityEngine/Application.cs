@@ -65,8 +65,6 @@ namespace UnityEngine
             quitRequested = true;
             Runtime.Quit();
         }
-
-        internal static void Reset() => quitRequested = false;
     }
 
     public static class Debug

@@ -56,12 +56,17 @@ namespace UnityEngine
         private string tagName = "Untagged";
         public int layer;
 
-        public GameObject(string name)
+        /// <summary>A new active object in the active scene; a RectTransform among the components replaces its Transform.</summary>
+        public GameObject(string name, params Type[] components)
         {
             this.name = name;
             order = Runtime.NextOrder();
-            components.Add(new Transform { gameObject = this, order = Runtime.NextOrder() });
+            Transform t = components.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform();
+            t.gameObject = this;
+            t.order = Runtime.NextOrder();
+            this.components.Add(t);
             Runtime.Register(this);
+            foreach (Type type in components.Where(c => c != typeof(RectTransform))) Runtime.AddComponent(this, type);
         }
 
         public Transform transform => (Transform)components[0];
@@ -163,6 +168,7 @@ namespace UnityEngine
         public Transform parent { get => parentTransform; set => SetParent(value); }
         public int childCount => children.Count;
         internal Transform Root => parentTransform is null ? this : parentTransform.Root;
+        public bool IsChildOf(Transform parent) => ReferenceEquals(this, parent) || parentTransform is not null && parentTransform.IsChildOf(parent);
         public Transform GetChild(int index) => children[index];
         public int GetSiblingIndex() => parentTransform is null ? 0 : parentTransform.children.IndexOf(this);
         public void SetSiblingIndex(int index)
@@ -176,7 +182,12 @@ namespace UnityEngine
         public Quaternion rotation
         {
             get => parentTransform is null ? localRotation : parentTransform.rotation * localRotation;
-            set => localRotation = parentTransform is null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
+            set
+            {
+                // A zero quaternion (new Quaternion()) counts as no rotation.
+                if (value.x == 0 && value.y == 0 && value.z == 0 && value.w == 0) value = Quaternion.identity;
+                localRotation = parentTransform is null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
+            }
         }
 
         public Vector3 position

@@ -30,9 +30,6 @@ namespace UnityEngine
         private static float fixedAccumulator;
         private enum Phase { Update, Fixed, EndOfFrame }
 
-        /// <summary>Hooks of the other stand-ins, called at their points of the frame.</summary>
-        internal static event Action FrameStarting, PhysicsStep, FrameRendered, FrameEnded, Resetting;
-
         internal static int NextOrder() => ++orderCounter;
 
         internal static void Register(GameObject go)
@@ -43,7 +40,9 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            Resetting?.Invoke();
+            Physics2D.Reset();
+            Application.quitRequested = false;
+            Rewired.ReInput.Reset();
             objects.Clear();
             behaviours.Clear();
             routines.Clear();
@@ -465,7 +464,7 @@ namespace UnityEngine
             deltaTime = dt * Time.timeScale;
             unscaledTime += dt;
             time += deltaTime;
-            FrameStarting?.Invoke();
+            Rewired.ReInput.BeginFrame();
             StartPending();
             fixedAccumulator += deltaTime;
             while (fixedAccumulator >= Time.fixedDeltaTime - 1e-6f && Time.fixedDeltaTime > 0)
@@ -476,7 +475,7 @@ namespace UnityEngine
                 try
                 {
                     CallAll("FixedUpdate");
-                    PhysicsStep?.Invoke();
+                    Physics2D.Step();
                     RunRoutines(Phase.Fixed);
                 }
                 finally
@@ -487,7 +486,7 @@ namespace UnityEngine
             CallAll("Update");
             RunRoutines(Phase.Update);
             CallAll("LateUpdate");
-            FrameRendered?.Invoke();
+            Camera.UpdateVisibility();
             RunRoutines(Phase.EndOfFrame);
             foreach (var entry in destroyQueue.ToList())
             {
@@ -498,7 +497,6 @@ namespace UnityEngine
                 }
             }
             LoadPendingScenes();
-            FrameEnded?.Invoke();
         }
 
         private static void StartPending()

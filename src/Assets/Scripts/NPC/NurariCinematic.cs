@@ -1,4 +1,3 @@
-using Assets.Scripts.Dialogue;
 using UnityEngine;
 
 namespace Assets.Scripts.NPC

@@ -10,7 +10,7 @@ namespace Assets.Scripts.UI {
     /// Selectable that cycles items with left/right input and shows the current item's text.
     /// Subclasses apply the chosen value in OnItemSelected.
     /// </summary>
-    public abstract class AbstractCustomSelector : Selectable {
+    public abstract class AbstractCustomSelector : UnityEngine.UI.Selectable {
 
         [System.Serializable]
         public struct TextValue {

@@ -2,7 +2,6 @@ using System;
 
 using Assets.Scripts.Model;
 
-using AudioManager = Assets.Scripts.Manager.AudioManager;
 using OptionsManager = Assets.Scripts.Manager.OptionsManager;
 
 using TMPro;
