@@ -119,6 +119,12 @@ namespace RewiredConstants {
 		
 		[Rewired.Dev.ActionIdFieldInfo(categoryName = "Debug Category", friendlyName = "Adds an extra life")]
 		public const int Debug_Life = 33;
+		
+		[Rewired.Dev.ActionIdFieldInfo(categoryName = "UI Category", friendlyName = "UI Extra Settings")]
+		public const int UI_Extra_Settings = 35;
+		
+		[Rewired.Dev.ActionIdFieldInfo(categoryName = "UI Category", friendlyName = "UI Assist Mode")]
+		public const int UI_Assist_Mode = 36;
 	}
 	
 	/// <summary>

@@ -43,6 +43,11 @@ namespace UnityEngine
             Physics2D.Reset();
             Application.quitRequested = false;
             Rewired.ReInput.Reset();
+            foreach (GameObject go in objects)
+            {
+                go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;
+            }
             objects.Clear();
             behaviours.Clear();
             routines.Clear();

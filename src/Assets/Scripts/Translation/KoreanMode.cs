@@ -18,8 +18,8 @@ namespace Assets.Scripts.Translation
         public static List<SystemLanguage> KoreanModeLanguages { get; private set; }
 
         /// <summary>
-        /// Returns the Korean-mode list when the mode is on, otherwise the main list; either may be
-        /// null if never assigned.
+        /// Returns the Korean-mode list when the mode is on, otherwise the main list; both are null
+        /// until a KoreanMode has run its Awake.
         /// </summary>
         public static List<SystemLanguage> CurrentLanguages()
         {
@@ -33,6 +33,8 @@ namespace Assets.Scripts.Translation
         void Awake()
         {
             KoreanModeEnabled = enableKoreanMode;
+            MainModeLanguages = new List<SystemLanguage> { SystemLanguage.English, SystemLanguage.Spanish, SystemLanguage.French, SystemLanguage.German, SystemLanguage.Italian, SystemLanguage.Portuguese, SystemLanguage.Japanese, SystemLanguage.ChineseSimplified };
+            KoreanModeLanguages = new List<SystemLanguage>(MainModeLanguages) { SystemLanguage.Korean };
         }
     }
 }
