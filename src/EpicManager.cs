@@ -119,9 +119,9 @@ public class EpicManager : Singleton<EpicManager>
 
     void ExchangeCodeLogin(Action errorCallback)
     {
-        LoginOptions loginOptions = new LoginOptions()
+        Epic.OnlineServices.Auth.LoginOptions loginOptions = new Epic.OnlineServices.Auth.LoginOptions()
         {
-            Credentials = new Credentials()
+            Credentials = new Epic.OnlineServices.Auth.Credentials()
             {
                 Type = LoginCredentialType.ExchangeCode,
                 Token = token
@@ -145,9 +145,9 @@ public class EpicManager : Singleton<EpicManager>
 
     void PersistentAuthLogin(Action errorCallback)
     {
-        LoginOptions loginOptions = new LoginOptions()
+        Epic.OnlineServices.Auth.LoginOptions loginOptions = new Epic.OnlineServices.Auth.LoginOptions()
         {
-            Credentials = new Credentials()
+            Credentials = new Epic.OnlineServices.Auth.Credentials()
             {
                 Type = LoginCredentialType.PersistentAuth
             },
@@ -170,9 +170,9 @@ public class EpicManager : Singleton<EpicManager>
 
     void AccountPortalLogin()
     {
-        LoginOptions loginOptions = new LoginOptions()
+        Epic.OnlineServices.Auth.LoginOptions loginOptions = new Epic.OnlineServices.Auth.LoginOptions()
         {
-            Credentials = new Credentials()
+            Credentials = new Epic.OnlineServices.Auth.Credentials()
             {
                 Type = LoginCredentialType.AccountPortal
             },
