@@ -45,8 +45,8 @@ public static class Kit
     public static IList ListOf(Type owner, string typeName, params object[][] items)
     {
         Type type = owner.GetNestedType(typeName, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
-        IList list = (IList)Activator.CreateInstance(typeof(System.Collections.Generic.List<>).MakeGenericType(type));
-        foreach (object[] fields in items) list.Add(Fields(Activator.CreateInstance(type, true), fields));
+        IList list = (IList)System.Activator.CreateInstance(typeof(System.Collections.Generic.List<>).MakeGenericType(type));
+        foreach (object[] fields in items) list.Add(Fields(System.Activator.CreateInstance(type, true), fields));
         return list;
     }
 

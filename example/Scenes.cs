@@ -59,6 +59,7 @@ public static class Scenes
     {
         Engine.RegisterScene(Boot, () => BuildBoot(demoMode, debugMode, drm));
         Engine.RegisterScene("main_menu", BuildMainMenu);
+        Engine.RegisterScene("demo_menu", BuildDemoMenu);
     }
 
     private static void BuildBoot(bool demoMode, bool debugMode, DrmMode.DrmType drm)
@@ -67,17 +68,23 @@ public static class Scenes
         Add<InputManager>(input, "userData", RewiredConstants.InputData.Create());
         Add<Rewired.Data.UserDataStore_BinaryFile>(input);
 
-        GameObject modes = Obj("Modes");
-        Add<DrmMode>(modes, "drmType", drm);
-        Add<DemoMode>(modes, "enableDemoMode", demoMode);
-        Add<DebugMode>(modes, "enableDebugMode", debugMode);
-        Add<KoreanMode>(modes);
-
+        Modes(demoMode, debugMode, drm);
         Managers();
         GameObject logos = Obj("Logos");
         logos.AddComponent<Animator>();
         Add<Logos>(logos);
         Add<ClipEvent>(logos, "length", 4f, "method", "LoadNextScene", "speedParameter", "speedMultiplier");
+    }
+
+    /// <summary>The boot scene's objects that set the game's modes.</summary>
+    public static GameObject Modes(bool demoMode = false, bool debugMode = false, DrmMode.DrmType drm = DrmMode.DrmType.NONE)
+    {
+        GameObject modes = Obj("Modes");
+        Add<DrmMode>(modes, "drmType", drm);
+        Add<DemoMode>(modes, "enableDemoMode", demoMode);
+        Add<DebugMode>(modes, "enableDebugMode", debugMode);
+        Add<KoreanMode>(modes);
+        return modes;
     }
 
     /// <summary>The managers every scene holds (as one prefab), and the UI event system.</summary>
@@ -182,24 +189,26 @@ public static class Scenes
         Text("Question", popup, "POPUP_OVERWRITE");
         Add<NewGamePopup>(popup, "mainMenu", menu);
 
+        Button newGame = Button("New Game", items, "MENU_NEW_GAME", 0);
+        Button loadGame = Button("Load Game", items, "MENU_CONTINUE", -1);
+        Button optionsButton = Button("Options", items, "MENU_OPTIONS", -2, menu.ShowOptions);
+        Button creditsButton = Button("Credits", items, "MENU_CREDITS", -3, menu.ShowCredits);
         Button classic = Button("Classic Mode", items, "MENU_CLASSIC", -4, menu.ClassicMode);
         Button bossRush = Button("Boss Rush", items, "MENU_BOSS_RUSH", -5, menu.BossRush);
         Button levelSelection = Button("Level Selection", items, "MENU_LEVEL_SELECTION", -6, menu.LevelSelection);
+        Button("Exit", items, "MENU_EXIT", -7, menu.ExitGame);
         Fields(menu, "infoLabels", infoLabels, "optionsMenuParent", options, "mainMenuParent", items,
-            "newGameButton", Button("New Game", items, "MENU_NEW_GAME", 0), "loadGameButton", Button("Load Game", items, "MENU_NEW_GAME", -1),
-            "optionsMenuButton", Button("Options", items, "MENU_OPTIONS", -2, menu.ShowOptions),
-            "creditsScreenButton", Button("Credits", items, "MENU_CREDITS", -3, menu.ShowCredits),
+            "newGameButton", newGame, "loadGameButton", loadGame, "optionsMenuButton", optionsButton, "creditsScreenButton", creditsButton,
             "classicModeButton", classic, "bossRushButton", bossRush, "levelSelectionButton", levelSelection,
             "classicModeLock", Obj("Lock", classic.gameObject), "bossRushLock", Obj("Lock", bossRush.gameObject), "levelSelectionLock", Obj("Lock", levelSelection.gameObject),
             "continueKey", "MENU_CONTINUE", "newGameKey", "MENU_NEW_GAME", "newGamePopup", popup.GetComponent<NewGamePopup>(),
             "menuMusicSource", musicSource, "mainMenuMusicClip", Asset<AudioClip>("Main Menu Theme", "clipLength", 60f),
             "creditsScreen", Credits(canvas, menu, musicSource), "levelSelectorMenu", LevelSelector(canvas, menu));
-        Button("Exit", items, "MENU_EXIT", -7, menu.ExitGame);
 
         GameObject intro = Obj("Intro", canvas);
         Add<MainMenuEnabler>(intro, "dorbetorLogo", Obj("Studio Logo", intro, false));
         Add<ClipEvent>(intro, "length", 1f, "method", "EnableMainMenu");
-        Engine.Set(UnityEngine.Object.FindObjectOfType<EventSystem>(), "firstSelectedGameObject", Kit.Find<Button>("New Game").gameObject);
+        Engine.Set(UnityEngine.Object.FindObjectOfType<EventSystem>(), "firstSelectedGameObject", newGame.gameObject);
     }
 
     private static CreditsScreen Credits(GameObject canvas, MainMenu menu, AudioSource menuMusic)
@@ -227,10 +236,11 @@ public static class Scenes
         return Add<LevelSelectorMenu>(selector, "pivot", pivot.transform, "distanceBetweenButtons", 1f, "selectionSpeed", 10f, "mainMenu", menu);
     }
 
-    private static GameObject OptionsMenu(GameObject canvas, MainMenu menu, InfoLabels infoLabels)
+    private static GameObject OptionsMenu(GameObject canvas, AbstractMainMenu menu, InfoLabels infoLabels)
     {
         GameObject options = Obj("Options Menu", canvas, false);
         options.AddComponent<ResolutionController>();
+        OptionsMenu optionsMenu = options.AddComponent<OptionsMenu>();
         Selector<VolumeSlider>(options, "Master Volume", "OPTIONS_MASTER", 0, AudioVolumeType.Master);
         Selector<VolumeSlider>(options, "Music Volume", "OPTIONS_MUSIC", -1, AudioVolumeType.Music);
         Selector<VolumeSlider>(options, "Effects Volume", "OPTIONS_SFX", -2, AudioVolumeType.Sfx);
@@ -241,8 +251,8 @@ public static class Scenes
         Toggle<VsyncToggle>(options, "Vertical Sync", "OPTIONS_VSYNC", -7);
         Toggle<VibrationToggle>(options, "Vibration", "OPTIONS_VIBRATION", -8);
         Add<FirstElementSelector>(options, "firstElement", options.transform.GetChild(0).gameObject);
-        Add<OptionsMenu>(options, "mainMenu", menu, "saveGameManager", UnityEngine.Object.FindObjectOfType<SaveGameManager>(),
-            "controlsMenu", ControlsMenu(canvas, options, infoLabels), "assistMenu", AssistMenu(canvas, options, infoLabels), "controlsLabels", new GameObject[0]);
+        Fields(optionsMenu, "mainMenu", menu, "saveGameManager", UnityEngine.Object.FindObjectOfType<SaveGameManager>(),
+            "controlsMenu", ControlsMenu(canvas, optionsMenu, infoLabels), "assistMenu", AssistMenu(canvas, optionsMenu, infoLabels), "controlsLabels", new GameObject[0]);
         return options;
     }
 
@@ -273,7 +283,7 @@ public static class Scenes
         return Add<T>(go, "onOffText", Add<TextMeshProUGUI>(Obj("On Off", go), "m_text", "Off"));
     }
 
-    private static ControlsMenu ControlsMenu(GameObject canvas, GameObject options, InfoLabels infoLabels)
+    private static ControlsMenu ControlsMenu(GameObject canvas, OptionsMenu options, InfoLabels infoLabels)
     {
         GameObject controls = Obj("Controls Menu", canvas, false);
         GameObject keyboard = Obj("Keyboard Controls", controls);
@@ -281,7 +291,7 @@ public static class Scenes
         Remap(keyboard, "Jump Key", "CONTROLS_JUMP", 0, KeyboardAction.JUMP);
         Remap(keyboard, "Punch Key", "CONTROLS_PUNCH", -1, KeyboardAction.PUNCH, KeyboardAction.FIRE);
         Add<FirstElementSelector>(controls, "firstElement", keyboard.transform.GetChild(0).gameObject);
-        return Add<ControlsMenu>(controls, "optionsMenu", options.GetComponent<OptionsMenu>() ?? null, "infoLabels", infoLabels, "mainMenu", true,
+        return Add<ControlsMenu>(controls, "optionsMenu", options, "infoLabels", infoLabels, "mainMenu", true,
             "background", Obj("Background", controls), "backLabel", Obj("Back Label", controls).transform, "backLabelAlternativePosition", Obj("Back Label Position", controls).transform,
             "switchControls", Obj("Switch Controls", controls), "xboxControls", Obj("Xbox Controls", controls), "ps4Controls", Obj("PS4 Controls", controls),
             "ps5Controls", Obj("PS5 Controls", controls), "keyboardControls", keyboard);
@@ -295,10 +305,10 @@ public static class Scenes
         Add<KeyboardRemappingSelector>(go, "associatedActions", new List<KeyboardAction>(actions), "blinkingFrequency", 2f);
     }
 
-    private static AssistMenu AssistMenu(GameObject canvas, GameObject options, InfoLabels infoLabels)
+    private static AssistMenu AssistMenu(GameObject canvas, OptionsMenu options, InfoLabels infoLabels)
     {
         GameObject assist = Obj("Assist Menu", canvas, false);
-        AssistMenu menu = Add<AssistMenu>(assist, "infoLabels", infoLabels, "mainMenu", true);
+        AssistMenu menu = Add<AssistMenu>(assist, "optionsMenu", options, "infoLabels", infoLabels, "mainMenu", true);
         Assisted<InfiniteLivesToggle, InfiniteLivesPopup>(canvas, assist, "Infinite Lives", "ASSIST_INFINITE_LIVES", 0);
         Assisted<AssistedControlsToggle, AssistedControlsPopup>(canvas, assist, "Assisted Controls", "ASSIST_CONTROLS", -1);
         Assisted<AssistedCollisionToggle, AssistedCollisionPopup>(canvas, assist, "Assisted Collision", "ASSIST_COLLISION", -2);
@@ -320,8 +330,35 @@ public static class Scenes
         }
     }
 
-    /// <summary>After the scene is built: wires the submenus back to the options menu (they are made before it).</summary>
-    public static void Wire()
+    private static void BuildDemoMenu()
     {
+        Managers();
+        GameObject canvas = Obj("Canvas");
+        GameObject labels = Obj("Info Labels", canvas);
+        InfoLabels infoLabels = Add<InfoLabels>(labels, "selectLabel", Obj("Select", labels, false), "backLabel", Obj("Back", labels, false),
+            "optionsLabel", Obj("Options", labels, false), "controlsLabel", Obj("Controls", labels, false), "assistModeLabel", Obj("Assist Mode", labels, false));
+        GameObject levelName = Obj("Level Name", canvas);
+        Add<TextMeshProUGUI>(levelName, "m_text", "");
+        levelName.AddComponent<Translator>();
+        Add<DemoLevelName>(levelName, "levelsNames", Asset<LevelsNames>("Levels Names", "scenesLevelsNames", new[] { LevelName("level_01", "MENU_NEW_GAME") }));
+
+        GameObject demo = Obj("Demo Menu", canvas);
+        DemoMenu menu = demo.AddComponent<DemoMenu>();
+        List<DemoLevelButton> buttons = new List<DemoLevelButton>();
+        foreach (string level in new[] { "level_01" })
+        {
+            GameObject button = Obj(level, demo);
+            button.AddComponent<Button>();
+            button.AddComponent<Animator>();
+            Add<ClipEvent>(button, "length", 0.5f, "method", "SetSelectable", "trigger", "appear");
+            GameObject gameplay = Obj(level + " Gameplay", button, false);
+            buttons.Add(Add<DemoLevelButton>(button, "gameplayAnimator", gameplay.AddComponent<Animator>(), "levelName", level));
+        }
+        Add<FirstElementSelector>(demo, "firstElement", buttons[0].gameObject).enabled = false;
+        Fields(menu, "infoLabels", infoLabels, "optionsMenuParent", OptionsMenu(canvas, menu, infoLabels), "levelButtons", buttons,
+            "logoAnimator", Obj("Logo", canvas).AddComponent<Animator>(), "menuMusicSource", Obj("Menu Music", canvas).AddComponent<AudioSource>(),
+            "exitLabel", Obj("Exit Label", canvas, false), "startingMoney", 100);
     }
+
+    private static SceneLevelName LevelName(string scene, string name) => Fields(new SceneLevelName(), "sceneName", scene, "levelName", name);
 }

@@ -22,13 +22,20 @@ namespace Rewired.Data
 
 namespace Rewired
 {
-    /// <summary>The scene object that starts the input; it stays loaded across scenes.</summary>
+    /// <summary>The scene object that starts the input; it stays loaded across scenes, and a second one removes itself.</summary>
     public class InputManager : MonoBehaviour
     {
+        private static InputManager running;
         public Data.UserData userData;
 
         private void Awake()
         {
+            if (running)
+            {
+                Destroy(gameObject);
+                return;
+            }
+            running = this;
             DontDestroyOnLoad(gameObject);
             ReInput.Initialize(userData);
             GetComponent<Data.UserDataStore>()?.Load();

@@ -30,6 +30,9 @@ namespace UnityEngine
         private static float fixedAccumulator;
         private enum Phase { Update, Fixed, EndOfFrame }
 
+        /// <summary>Lets the other stand-ins forget what they recorded when the host resets the engine.</summary>
+        internal static event Action Resetting;
+
         internal static int NextOrder() => ++orderCounter;
 
         internal static void Register(GameObject go)
@@ -40,6 +43,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
+            Resetting?.Invoke();
             Physics2D.Reset();
             Application.quitRequested = false;
             Rewired.ReInput.Reset();

@@ -62,7 +62,7 @@ public abstract class GameTest : IDisposable
     {
         if (value is IList list && value.GetType().IsGenericType)
         {
-            IList copy = (IList)Activator.CreateInstance(value.GetType());
+            IList copy = (IList)System.Activator.CreateInstance(value.GetType());
             foreach (object item in list) copy.Add(item);
             return copy;
         }
