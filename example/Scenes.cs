@@ -268,7 +268,7 @@ public static class Scenes
     {
         GameObject go = Obj(name, parent).At(0, y);
         Add<TextMeshProUGUI>(go, "m_text", items[0].text);
-        go.AddComponent<Translator>();
+        Add<Translator>(go, "setOnlyFont", !translate);
         go.AddComponent<OnSelectMakeSound>();
         List<AbstractCustomSelector.TextValue> list = new List<AbstractCustomSelector.TextValue>();
         foreach (var (text, value) in items) list.Add(new AbstractCustomSelector.TextValue { text = text, value = value });

@@ -518,11 +518,12 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Calls the message on the behaviours live when the phase starts: one enabled during it waits for the next frame.</summary>
         private static void CallAll(string message)
         {
-            foreach (MonoBehaviour mb in behaviours.ToList())
+            foreach (MonoBehaviour mb in behaviours.Where(b => b.started && b.isActiveAndEnabled && Message(b.GetType(), message) != null).ToList())
             {
-                if (mb.started && mb.isActiveAndEnabled && Message(mb.GetType(), message) != null) Send(mb, message);
+                if (mb.isActiveAndEnabled) Send(mb, message);
             }
         }
 

@@ -33,6 +33,19 @@ public class BootTests : MenuTest
         Assert.Equal("Nueva partida", Find<TextMeshProUGUI>("New Game").text);
     }
 
+    [Theory]
+    [InlineData(SystemLanguage.Chinese, SystemLanguage.ChineseSimplified)]
+    [InlineData(SystemLanguage.Korean, SystemLanguage.English)]
+    [InlineData(SystemLanguage.French, SystemLanguage.French)]
+    public void The_first_language_is_the_system_one_when_the_game_has_it(SystemLanguage system, SystemLanguage expected)
+    {
+        System.Environment.SetEnvironmentVariable(Application.LanguageVariable, system.ToString());
+        Boot();
+        System.Environment.SetEnvironmentVariable(Application.LanguageVariable, null);
+
+        Assert.Equal(expected, OptionsManager.Language);
+    }
+
     [Fact]
     public void Start_loads_the_preloaded_scene_and_any_key_only_when_allowed()
     {
