@@ -175,9 +175,7 @@ public static class Scenes
     {
         Managers();
         GameObject canvas = Obj("Canvas");
-        GameObject labels = Obj("Info Labels", canvas);
-        InfoLabels infoLabels = Add<InfoLabels>(labels, "selectLabel", Obj("Select", labels, false), "backLabel", Obj("Back", labels, false),
-            "optionsLabel", Obj("Options", labels, false), "controlsLabel", Obj("Controls", labels, false), "assistModeLabel", Obj("Assist Mode", labels, false));
+        InfoLabels infoLabels = InfoLabels(canvas);
 
         GameObject menuObject = Obj("Main Menu", canvas);
         MainMenu menu = menuObject.AddComponent<MainMenu>();
@@ -209,6 +207,13 @@ public static class Scenes
         Add<MainMenuEnabler>(intro, "dorbetorLogo", Obj("Studio Logo", intro, false));
         Add<ClipEvent>(intro, "length", 1f, "method", "EnableMainMenu");
         Engine.Set(UnityEngine.Object.FindObjectOfType<EventSystem>(), "firstSelectedGameObject", newGame.gameObject);
+    }
+
+    private static InfoLabels InfoLabels(GameObject canvas)
+    {
+        GameObject labels = Obj("Info Labels", canvas);
+        return Add<InfoLabels>(labels, "selectLabel", Obj("Select", labels, false), "backLabel", Obj("Back", labels, false),
+            "optionsLabel", Obj("Options", labels, false), "controlsLabel", Obj("Controls", labels, false), "assistModeLabel", Obj("Assist Mode", labels, false));
     }
 
     private static CreditsScreen Credits(GameObject canvas, MainMenu menu, AudioSource menuMusic)
@@ -334,9 +339,7 @@ public static class Scenes
     {
         Managers();
         GameObject canvas = Obj("Canvas");
-        GameObject labels = Obj("Info Labels", canvas);
-        InfoLabels infoLabels = Add<InfoLabels>(labels, "selectLabel", Obj("Select", labels, false), "backLabel", Obj("Back", labels, false),
-            "optionsLabel", Obj("Options", labels, false), "controlsLabel", Obj("Controls", labels, false), "assistModeLabel", Obj("Assist Mode", labels, false));
+        InfoLabels infoLabels = InfoLabels(canvas);
         GameObject levelName = Obj("Level Name", canvas);
         Add<TextMeshProUGUI>(levelName, "m_text", "");
         levelName.AddComponent<Translator>();
