@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Assets.Scripts.AKChroma;
 using Assets.Scripts.Manager;
 using Assets.Scripts.Model;
 using Assets.Scripts.ScriptableObjects;
@@ -70,6 +71,8 @@ public static class Scenes
 
         Modes(demoMode, debugMode, drm);
         Managers();
+        Obj("Steam Manager").AddComponent<SteamManager>();
+        Obj("Epic Manager").AddComponent<EpicManager>();
         GameObject logos = Obj("Logos");
         logos.AddComponent<Animator>();
         Add<Logos>(logos);
@@ -123,6 +126,8 @@ public static class Scenes
             Action(KeyboardAction.CHANGE_ITEM_LEFT, "UI Previous Item"), Action(KeyboardAction.CHANGE_ITEM_RIGHT, "UI Next Item"),
             Action(KeyboardAction.SWAP, "Swap"), Action(KeyboardAction.CROUCH, "Crouch"), Action(KeyboardAction.ENTER, "Enter")));
         Add<VibrationManager>(managers);
+        Add<AchievementsManager>(managers);
+        Add<ChromaManager>(managers, "chromaColor", Asset<ChromaColor>("Chroma Color"));
 
         GameObject events = Obj("EventSystem");
         events.AddComponent<EventSystem>();
@@ -175,6 +180,10 @@ public static class Scenes
     {
         Managers();
         GameObject canvas = Obj("Canvas");
+        GameObject camera = Obj("Main Camera");
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+        Add<CameraResolutionController>(camera, "canvasses", new[] { canvas.AddComponent<GMSCanvasScaler>() });
         GameObject labels = Obj("Info Labels", canvas);
         InfoLabels infoLabels = Add<InfoLabels>(labels, "selectLabel", Obj("Select", labels, false), "backLabel", Obj("Back", labels, false),
             "optionsLabel", Obj("Options", labels, false), "controlsLabel", Obj("Controls", labels, false), "assistModeLabel", Obj("Assist Mode", labels, false));
@@ -291,6 +300,7 @@ public static class Scenes
         Remap(keyboard, "Jump Key", "CONTROLS_JUMP", 0, KeyboardAction.JUMP);
         Remap(keyboard, "Punch Key", "CONTROLS_PUNCH", -1, KeyboardAction.PUNCH, KeyboardAction.FIRE);
         Add<FirstElementSelector>(controls, "firstElement", keyboard.transform.GetChild(0).gameObject);
+        controls.AddComponent<KeyboardRemappingUpdater>();
         return Add<ControlsMenu>(controls, "optionsMenu", options, "infoLabels", infoLabels, "mainMenu", true,
             "background", Obj("Background", controls), "backLabel", Obj("Back Label", controls).transform, "backLabelAlternativePosition", Obj("Back Label Position", controls).transform,
             "switchControls", Obj("Switch Controls", controls), "xboxControls", Obj("Xbox Controls", controls), "ps4Controls", Obj("PS4 Controls", controls),

@@ -1,6 +1,7 @@
 // Stand-in for the Epic Online Services C# SDK's Auth interface (namespace
 // Epic.OnlineServices.Auth): sign-in to the Epic account and the account's access token. Every
-// sign-in kind succeeds with the one local account unless a test sets it to fail (LoginResults).
+// sign-in kind succeeds with the one local account unless a test sets it to fail (LoginResults);
+// an exchange code sign-in without a code fails.
 using System.Collections.Generic;
 using Epic.OnlineServices.Platform;
 
@@ -85,6 +86,8 @@ namespace Epic.OnlineServices.Auth
             LoginCredentialType type = options.Credentials.Type;
             Logins.Add(type);
             if (!LoginResults.TryGetValue(type, out Result result)) result = Result.Success;
+            // An exchange code comes from the launcher; without one there is nothing to exchange.
+            if (type == LoginCredentialType.ExchangeCode && string.IsNullOrEmpty(options.Credentials.Token)) result = Result.InvalidAuth;
 
             platform.Answer(() =>
             {

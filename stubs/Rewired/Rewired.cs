@@ -1,5 +1,6 @@
 // Stand-in for the input library (Rewired): players, their keyboard maps, actions answered from
-// the keys the host feeds each frame, controllers (the keyboard only), and InputMapper, which
+// the keys the host feeds each frame, controllers (the keyboard, and gamepads the host connects
+// only for their vibration motors), and InputMapper, which
 // listens for the next allowed key and binds it. The actions and default keys are the game's data,
 // handed in by the scene's InputManager (Data.cs).
 using System;
@@ -93,9 +94,24 @@ namespace Rewired
 
     public class Joystick : Controller
     {
+        private readonly float[] motorLevels;
+
+        internal Joystick(string name, int motors)
+        {
+            this.name = name;
+            motorLevels = new float[motors];
+        }
+
         public bool supportsVibration => vibrationMotorCount > 0;
-        public int vibrationMotorCount { get; internal set; }
-        public void SetVibration(int motorIndex, float motorLevel) { }
+        public int vibrationMotorCount => motorLevels.Length;
+
+        /// <summary>Levels from 0 to 1; a motor the joystick doesn't have is ignored.</summary>
+        public void SetVibration(int motorIndex, float motorLevel)
+        {
+            if (motorIndex >= 0 && motorIndex < motorLevels.Length) motorLevels[motorIndex] = Mathf.Clamp01(motorLevel);
+        }
+
+        public float GetVibration(int motorIndex) => motorIndex >= 0 && motorIndex < motorLevels.Length ? motorLevels[motorIndex] : 0;
     }
 
     public class Player
@@ -190,6 +206,7 @@ namespace Rewired
             private readonly List<PlayerActiveControllerChangedDelegate> listeners = new List<PlayerActiveControllerChangedDelegate>();
             internal readonly Keyboard keyboard = new Keyboard { name = "Keyboard" };
             internal readonly ControllerMap keyboardMap = new ControllerMap();
+            internal readonly List<Joystick> joysticks = new List<Joystick>();
             private Controller lastActive;
 
             internal ControllerHelper(Player player)
@@ -199,8 +216,8 @@ namespace Rewired
             }
 
             public MapHelper maps { get; }
-            public IEnumerable<Controller> Controllers => new Controller[] { keyboard };
-            public IEnumerable<Joystick> Joysticks => Enumerable.Empty<Joystick>();
+            public IEnumerable<Controller> Controllers => new Controller[] { keyboard }.Concat(joysticks);
+            public IEnumerable<Joystick> Joysticks => joysticks;
             public Controller GetLastActiveController() => lastActive;
             public T GetLastActiveController<T>() where T : Controller => lastActive as T;
             public void AddLastActiveControllerChangedDelegate(PlayerActiveControllerChangedDelegate callback) => listeners.Add(callback);

@@ -90,14 +90,26 @@ namespace UnityEngine
 
     public static class Screen
     {
-        private static Resolution current = new Resolution { width = 1920, height = 1080 };
-
-        public static Resolution[] resolutions { get; internal set; } =
+        private static readonly Resolution[] defaultModes =
         {
             new Resolution { width = 1280, height = 720 },
             new Resolution { width = 1600, height = 900 },
             new Resolution { width = 1920, height = 1080 }
         };
+
+        private static Resolution current = defaultModes[2];
+
+        static Screen()
+        {
+            Runtime.Resetting += () =>
+            {
+                current = defaultModes[2];
+                resolutions = defaultModes;
+                fullScreenMode = FullScreenMode.FullScreenWindow;
+            };
+        }
+
+        public static Resolution[] resolutions { get; internal set; } = defaultModes;
 
         public static Resolution currentResolution => current;
         public static int width => current.width;

@@ -450,7 +450,12 @@ namespace UnityEngine
             {
                 suspended--;
             }
-            if (suspended == 0) WakeAll();
+            if (suspended == 0)
+            {
+                WakeAll();
+                // What the new objects destroyed while waking goes at the end of this frame, before any Start.
+                DestroyDue();
+            }
         }
 
         private static void LoadPendingScenes()
@@ -497,6 +502,12 @@ namespace UnityEngine
             CallAll("LateUpdate");
             Camera.UpdateVisibility();
             RunRoutines(Phase.EndOfFrame);
+            DestroyDue();
+            LoadPendingScenes();
+        }
+
+        private static void DestroyDue()
+        {
             foreach (var entry in destroyQueue.ToList())
             {
                 if (entry.time <= time)
@@ -505,7 +516,6 @@ namespace UnityEngine
                     DestroyNow(entry.target);
                 }
             }
-            LoadPendingScenes();
         }
 
         private static void StartPending()
