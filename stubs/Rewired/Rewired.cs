@@ -1,8 +1,8 @@
 // Stand-in for the input library (Rewired): players, their keyboard maps, actions answered from
 // the keys the host feeds each frame, controllers (the keyboard, and gamepads the host connects
-// only for their vibration motors), and InputMapper, which
-// listens for the next allowed key and binds it. The actions and default keys are the game's data,
-// handed in by the scene's InputManager (Data.cs).
+// only for their vibration motors), and InputMapper, which listens for the next allowed key and
+// binds it. The actions and default keys are the game's data, handed in by the scene's
+// InputManager (Data.cs).
 using System;
 using System.Collections.Generic;
 using System.Linq;
