@@ -1,6 +1,6 @@
 // Stand-in for the engine's (UnityEngine) sound: clips, sources, the listener and mixers. Nothing
-// is heard; a source is playing until its clip's length has passed (unscaled time), and mixers
-// keep their floats.
+// is heard; a source is playing until its clip's (or a one-shot's) length has passed (unscaled
+// time), and mixers keep their floats.
 using System;
 using System.Collections.Generic;
 
@@ -25,6 +25,7 @@ namespace UnityEngine
         [NonSerialized] private bool paused;
         [NonSerialized] private float startedAt;
         [NonSerialized] private float pausedAt;
+        [NonSerialized] private float oneShotsEnd;
 
         private float Now => paused ? pausedAt : Runtime.unscaledTime;
 
@@ -40,7 +41,9 @@ namespace UnityEngine
         {
             get
             {
-                if (!playing || paused) return false;
+                if (paused) return false;
+                if (Now < oneShotsEnd) return true;
+                if (!playing) return false;
                 if (!loop && (Now - startedAt) * Math.Abs(pitch) >= Length) playing = false;
                 return playing;
             }
@@ -53,12 +56,16 @@ namespace UnityEngine
             startedAt = Runtime.unscaledTime;
         }
 
-        public void PlayOneShot(AudioClip clip) { }
-        public void Stop() { playing = false; paused = false; }
+        public void PlayOneShot(AudioClip clip)
+        {
+            if (clip) oneShotsEnd = Math.Max(oneShotsEnd, Now + clip.length / Math.Max(Math.Abs(pitch), 1e-3f));
+        }
+
+        public void Stop() { playing = false; paused = false; oneShotsEnd = 0; }
 
         public void Pause()
         {
-            if (!playing || paused) return;
+            if (!isPlaying) return;
             pausedAt = Runtime.unscaledTime;
             paused = true;
         }
@@ -66,7 +73,9 @@ namespace UnityEngine
         public void UnPause()
         {
             if (!paused) return;
-            startedAt += Runtime.unscaledTime - pausedAt;
+            float pause = Runtime.unscaledTime - pausedAt;
+            startedAt += pause;
+            if (oneShotsEnd > pausedAt) oneShotsEnd += pause;
             paused = false;
         }
     }
