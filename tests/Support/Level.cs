@@ -15,7 +15,7 @@ using static Kit;
 /// Units are tiles: a block fills the cell whose lower left corner is at whole numbers; the floor's
 /// top is at 0, where Alex's centre stands at 0.75.
 /// </summary>
-public abstract class LevelTest : MenuTest
+public abstract partial class LevelTest : MenuTest
 {
     /// <summary>
     /// Alex's on-foot physics, in tiles and seconds. The prefab's values are not known: these are plain
