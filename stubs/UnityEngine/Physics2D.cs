@@ -1,7 +1,8 @@
 // Stand-in for the engine's (UnityEngine) 2D physics, plain: bodies integrate velocity and gravity
-// at the fixed step, colliders are boxes (offset, size, scale), a dynamic body is pushed out of
-// solid colliders, and OnTrigger*/OnCollision* Enter/Stay/Exit are sent as boxes start, go on and
-// stop overlapping. Layers are named in the order the game first asks for them.
+// at the fixed step, colliders are boxes (offset, size, scale; one of no size has no shape), a
+// dynamic body is pushed out of solid colliders, and OnTrigger*/OnCollision* Enter/Stay/Exit are
+// sent as boxes start, go on and stop overlapping. Layers are named in the order the game first
+// asks for them.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -145,7 +146,9 @@ namespace UnityEngine
         internal static readonly Vector2 gravity = new Vector2(0, -9.81f);
         private static readonly Dictionary<(Collider2D, Collider2D), bool> contacts = new Dictionary<(Collider2D, Collider2D), bool>();
 
-        internal static IEnumerable<Collider2D> Colliders() => Runtime.Find<Collider2D>(false).Where(c => c.enabled).ToList();
+        /// <summary>The enabled colliders that have a shape: one scaled or sized to nothing has none.</summary>
+        internal static IEnumerable<Collider2D> Colliders() =>
+            Runtime.Find<Collider2D>(false).Where(c => c.enabled && c.bounds.size.x > 0 && c.bounds.size.y > 0).ToList();
 
         internal static bool Overlap(Bounds a, Bounds b) =>
             a.min.x < b.max.x + ContactOffset && b.min.x < a.max.x + ContactOffset &&

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Assets.Scripts.Manager;
 using Assets.Scripts.Translation;
 using Headless;
@@ -13,6 +14,19 @@ public class TranslationTests : LevelTest
     private static readonly SystemLanguage[] Languages = { SystemLanguage.English, SystemLanguage.Japanese };
     private static readonly string[][] Rows = { new[] { "LEVEL_NAME", "Mount Eternal", "永遠の山" }, new[] { "SIGN", "Keep out", "立入禁止" } };
     private readonly TMP_FontAsset latin = Asset<TMP_FontAsset>("Latin"), asian = Asset<TMP_FontAsset>("Asian");
+
+    /// <summary>Sets the translation tables: each row is a key and its text in each of the languages, in order.</summary>
+    private static void Translations(GameObject managers, SystemLanguage[] languages, params string[][] rows)
+    {
+        LanguageTranslation Table(SystemLanguage language, int column)
+        {
+            LanguageTranslation table = Asset<LanguageTranslation>(language + " texts", "language", language);
+            table.texts.AddRange(rows.Select(row => row[column]));
+            return table;
+        }
+        Fields(managers.GetComponent<TranslationManager>(), "keys", Table(SystemLanguage.Unknown, 0),
+            "languagesScriptables", languages.Select((language, i) => Table(language, i + 1)).ToArray());
+    }
 
     /// <summary>A text whose translator puts it in the font for the language: Latin for English and Spanish, Asian for Japanese.</summary>
     private TextMeshPro Text(string name, string key, bool onlyFont = false)

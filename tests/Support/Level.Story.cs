@@ -1,5 +1,4 @@
 using System.Linq;
-using Assets.Scripts.Manager;
 using Assets.Scripts.NPC;
 using Headless;
 using Rewired;
@@ -8,15 +7,12 @@ using UnityEngine;
 using UnityEngine.UI;
 using static Kit;
 
-/// <summary>
-/// The story's scene pieces: people who talk (remake and classic), the classic dialogue box, the
-/// translation tables, the cinematic skipper and Alex as his underwater prefab holds him.
-/// </summary>
+/// <summary>The story's scene pieces: people who talk, the classic dialogue box, the cinematic skipper.</summary>
 public abstract partial class LevelTest
 {
     /// <summary>
-    /// A dialogue of the speaker (a child of it) whose lines the speaker says in its voice: with a
-    /// trigger box unless passive, and an attention mark when a button starts it. The speaker gets a sprite.
+    /// A dialogue of the speaker (a child of it; the speaker gets a sprite) whose lines the speaker
+    /// says: with a trigger box unless passive, and an attention mark when a button starts it.
     /// </summary>
     protected static Dialogue Talk(GameObject speaker, DialogueTrigger trigger, params string[] lines)
     {
@@ -36,12 +32,8 @@ public abstract partial class LevelTest
     }
 
     /// <summary>A person standing on the floor at x who talks when Alex, beside him, presses "UI Confirm Dialog".</summary>
-    protected static Dialogue Npc(string name, float x, params string[] lines)
-    {
-        Dialogue dialogue = Talk(Obj(name).At(x, 0.75f), DialogueTrigger.Button, lines);
-        dialogue.gameObject.AddComponent<Npc>();
-        return dialogue;
-    }
+    protected static void Npc(string name, float x, params string[] lines) =>
+        Talk(Obj(name).At(x, 0.75f), DialogueTrigger.Button, lines).gameObject.AddComponent<Npc>();
 
     protected static string Said => Find<TextMeshPro>("Dialogue Text").text;
 
@@ -69,35 +61,16 @@ public abstract partial class LevelTest
     }
 
     /// <summary>A classic dialogue that starts when Alex walks into it.</summary>
-    protected static DialogueClassic ClassicTalk(float x, params string[] lines)
-    {
-        GameObject go = Obj("Classic Dialogue").At(x, 1);
-        Box(go, 1, 2);
-        DialogueClassic dialogue = Add<DialogueClassic>(go, "dialogueTrigger", DialogueTrigger.Collision);
-        dialogue.lines = lines;
-        return dialogue;
-    }
+    protected static void ClassicTalk(float x, params string[] lines) =>
+        Add<DialogueClassic>(Box(Obj("Classic Dialogue").At(x, 1), 1, 2).gameObject, "dialogueTrigger", DialogueTrigger.Collision).lines = lines;
 
     protected static TextMeshPro ClassicBoxText => Find<TextMeshPro>("Classic Text");
 
-    /// <summary>Sets the translation tables: each row is a key and its text in each of the languages, in order.</summary>
-    protected static void Translations(GameObject managers, SystemLanguage[] languages, params string[][] rows)
-    {
-        LanguageTranslation Table(SystemLanguage language, int column)
-        {
-            LanguageTranslation table = Asset<LanguageTranslation>(language + " texts", "language", language);
-            table.texts.AddRange(rows.Select(row => row[column]));
-            return table;
-        }
-        Fields(managers.GetComponent<TranslationManager>(), "keys", Table(SystemLanguage.Unknown, 0),
-            "languagesScriptables", languages.Select((language, i) => Table(language, i + 1)).ToArray());
-    }
-
     /// <summary>The skip icon of a cinematic: holding "UI Cancel" loads the scene it preloaded.</summary>
-    protected static CinematicSkipper Skipper(string scene)
+    protected static void Skipper(string scene)
     {
         GameObject skip = Obj("Skip");
-        return Add<CinematicSkipper>(skip, "skipIcon", Obj("Skip Icon", skip).AddComponent<Image>(),
+        Add<CinematicSkipper>(skip, "skipIcon", Obj("Skip Icon", skip).AddComponent<Image>(),
             "skipButtonIcon", Obj("Skip Button", skip).AddComponent<Image>(), "sceneToLoad", scene);
     }
 
