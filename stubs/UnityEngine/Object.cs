@@ -13,7 +13,12 @@ namespace UnityEngine
         [NonSerialized] internal bool destroyed;
         [NonSerialized] private string objectName;
 
-        public string name { get => objectName; set => objectName = value; }
+        /// <summary>A component's name is its object's, as in the engine.</summary>
+        public string name
+        {
+            get => this is Component c && c.owner is not null ? c.owner.name : objectName;
+            set { if (this is Component c && c.owner is not null) c.owner.name = value; else objectName = value; }
+        }
 
         /// <summary>A destroyed object compares equal to null, as in the engine.</summary>
         public static bool operator ==(Object a, Object b)
@@ -95,7 +100,7 @@ namespace UnityEngine
         [NonSerialized] internal GameObject owner;
         [NonSerialized] internal int order;
 
-        public GameObject gameObject { get => owner; internal set { owner = value; if (value != null) name = value.name; } }
+        public GameObject gameObject { get => owner; internal set => owner = value; }
         public Transform transform => owner.transform;
         public string tag { get => owner.tag; set => owner.tag = value; }
         public bool CompareTag(string tag) => owner.CompareTag(tag);

@@ -65,6 +65,7 @@ namespace UnityEngine
             frameCount = 0;
             time = unscaledTime = fixedTime = fixedAccumulator = 0;
             Time.timeScale = 1;
+            Time.fixedDeltaTime = 0.02f;
         }
 
         internal static IEnumerable<T> Find<T>(bool includeInactive)

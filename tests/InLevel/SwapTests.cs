@@ -1,0 +1,97 @@
+using System.Linq;
+using Assets.Scripts.UI;
+using Headless;
+using Rewired;
+using UnityEngine;
+using Xunit;
+using static Kit;
+
+public class SwapTests : LevelTest
+{
+    /// <summary>A level whose swap has its mask and two circles (idle), a retro icon for the bracelet and a few re-skinned objects.</summary>
+    private static void Level(bool classic = false)
+    {
+        GameObject managers = InLevel(classic);
+        Animator[] circles = { Obj("Circle 1").AddComponent<Animator>(), Obj("Circle 2").AddComponent<Animator>() };
+        Animator mask = Obj("Mask").AddComponent<Animator>();
+        foreach (Animator animator in circles.Append(mask)) animator.Play("swap_idle", 0, 0);
+        Fields(managers.GetComponent<ModeSwapManager>(), "circlesAnimators", circles, "maskAnimator", mask);
+        Obj("Prohibition Icon").AddComponent<Animator>().gameObject.AddComponent<SwapProhibitionIcon>();
+        BuyableItem[] items = (BuyableItem[])Engine.Get(managers.GetComponentInChildren<InventoryManager>(), "itemsPrefabs");
+        Add<SpriteSwap>(items.First(i => i.itemType == ItemType.PowerBracelet).gameObject, "classicSprite", Asset<Sprite>("Retro bracelet"));
+        Floor(0, 6);
+        Alex(2.5f);
+
+        GameObject tree = Obj("Tree");
+        tree.AddComponent<SpriteRenderer>().sprite = Asset<Sprite>("Tree");
+        Add<SpriteSwap>(tree, "classicSprite", Asset<Sprite>("Retro Tree"));
+        Add<ScaleSwap>(tree, "retroScale", new Vector3(2, 2, 1));
+        Add<StateSwap>(Obj("Scenery"), "remakeGameObjects", new[] { Obj("Remake Hills") }, "classicGameObjects", new[] { Obj("Retro Hills") });
+    }
+
+    /// <summary>
+    /// Presses the swap key; when the circles are sent in, plays the swap's animator states as its
+    /// controllers do, each on the frame its parameter is set: circles in, the mask, then both back to
+    /// idle. The given frame runs while the circles are in.
+    /// </summary>
+    private static void Swap(System.Action frame = null)
+    {
+        Engine.Press(KeyboardKeyCode.V);
+        Engine.Frame();
+        Animator mask = Find<Animator>("Mask");
+        Animator[] circles = { Find<Animator>("Circle 1"), Find<Animator>("Circle 2") };
+        if (!circles[0].GetBool("swapIn")) return;
+        foreach (Animator circle in circles) circle.Play("swap", 0, 0);
+        (frame ?? (() => Engine.Frame()))();
+        if (mask.GetBool("swapIn")) mask.Play("swap", 0, 0);
+        Engine.Frame();
+        if (circles[0].GetBool("swapOut")) foreach (Animator animator in circles.Append(mask)) animator.Play("swap_idle", 0, 0);
+        Engine.Frame();
+    }
+
+    [Fact]
+    public void Swap_turns_the_level_retro_and_back()
+    {
+        InventoryManager.OverrideCurrentItems(new[] { ItemType.PowerBracelet });
+        Play("level_01", () => Level());
+        Assert.Equal("Tree", Find<SpriteRenderer>("Tree").sprite.name);
+
+        Swap();
+        Assert.True(ModeSwapManager.RetroMode);
+        Assert.False(ModeSwapManager.Swapping);
+        Assert.Equal("Retro Tree", Find<SpriteRenderer>("Tree").sprite.name);
+        Assert.Equal(new Vector3(2, 2, 1), Find<Transform>("Tree").localScale);
+        Assert.True(Shown("Retro Hills") && !Shown("Remake Hills"));
+        Assert.Equal("Retro bracelet", Find<SpriteRenderer>("Item").sprite.name);
+
+        Swap();
+        Assert.False(ModeSwapManager.RetroMode);
+        Assert.Equal("Tree", Find<SpriteRenderer>("Tree").sprite.name);
+        Assert.Equal(Vector3.one, Find<Transform>("Tree").localScale);
+        Assert.True(!Shown("Retro Hills") && Shown("Remake Hills"));
+        Assert.Equal("PowerBracelet icon", Find<SpriteRenderer>("Item").sprite.name);
+    }
+
+    [Fact]
+    public void No_swap_where_it_is_unavailable_paused_or_classic_and_no_pause_during_a_swap()
+    {
+        Play("level_01", () => Level());
+        ModeSwapManager.Instance.SwapAvailable(false);
+        Swap();
+        Assert.True(Find<Animator>("Prohibition Icon").GetBool("show"));
+        ModeSwapManager.Instance.SwapAvailable(true);
+        Press(KeyboardKeyCode.Escape);
+        Swap();
+        Press(KeyboardKeyCode.Escape);
+        Assert.False(ModeSwapManager.RetroMode);
+
+        Swap(() => Press(KeyboardKeyCode.Escape, 1));
+        Assert.True(ModeSwapManager.RetroMode);
+        Assert.False(PauseManager.Instance.Paused);
+
+        Play("level_01_classic", () => Level(classic: true));
+        Assert.True(ModeSwapManager.RetroMode);
+        Swap();
+        Assert.True(ModeSwapManager.RetroMode);
+    }
+}
