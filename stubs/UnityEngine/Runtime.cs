@@ -65,6 +65,8 @@ namespace UnityEngine
             frameCount = 0;
             time = unscaledTime = fixedTime = fixedAccumulator = 0;
             Time.timeScale = 1;
+            // A fresh start draws the same numbers each time, so runs repeat.
+            Random.InitState(0);
             Time.fixedDeltaTime = 0.02f;
         }
 

@@ -47,14 +47,20 @@ public class HirottaTests : LevelTest
     /// <summary>The symbol the stone shows at the given place.</summary>
     private static HirottaSymbol Carved(int place) => System.Enum.Parse<HirottaSymbol>(Find<SpriteRenderer>("Symbol " + place).sprite.name);
 
-    /// <summary>Punches the blocks of the symbols in turn, walking to stand beside each one.</summary>
+    /// <summary>Punches the blocks of the symbols in turn, walking to stand beside each one, facing it.</summary>
     private static void PunchBlocks(params HirottaSymbol[] symbols)
     {
         HirottaSymbol? last = null;
+        Engine.Frame(30);
         foreach (HirottaSymbol symbol in symbols)
         {
             float x = 3 * (int)symbol + 2.5f;
-            if (symbol != last) WalkTo(AlexPosition.x < x ? x - 1.3f : x + 1.3f);
+            if (symbol != last)
+            {
+                bool right = AlexPosition.x < x;
+                WalkTo(right ? x - 1 : x + 1);
+                Press(right ? KeyboardKeyCode.RightArrow : KeyboardKeyCode.LeftArrow, 10);
+            }
             Press(KeyboardKeyCode.X, 20);
             last = symbol;
         }
