@@ -167,7 +167,7 @@ namespace UnityEngine
             }
         }
 
-        private static void WakeTree(GameObject go)
+        internal static void WakeTree(GameObject go)
         {
             if (!go.activeInHierarchy) return;
             foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList()) Wake(mb);
