@@ -59,8 +59,7 @@ public class CrownRoomDoor : MonoBehaviour
 
     private void MoveAlexToTarget(Transform target)
     {
-        // Each arrival calls SpawnStones, so the second walk also starts the stones again when it
-        // ends.
-        AKUtils.AlexCinematicMovement().MoveToPosition(target.position, CinematicMovementType.Walk, SpawnStones, HorizontalDirection.Right, CinematicMovementType.Idle);
+        // Only the first arrival shows the stones; the walk to the second target ends the sequence.
+        AKUtils.AlexCinematicMovement().MoveToPosition(target.position, CinematicMovementType.Walk, target == alexFirstTarget ? SpawnStones : null, HorizontalDirection.Right, CinematicMovementType.Idle);
     }
 }

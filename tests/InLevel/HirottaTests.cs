@@ -161,5 +161,7 @@ public class HirottaTests : LevelTest
         Assert.False(Shown("Moon Stone") || Find<SpriteRenderer>("Crown Door").enabled);
         Engine.Seconds(0.5f);
         Assert.Equal(17.75f, AlexPosition.x);
+        Engine.Seconds(2);
+        Assert.False(Shown("Sun Stone"));
     }
 }
