@@ -255,7 +255,6 @@ namespace Rewired
         internal static void Release(KeyboardKeyCode key) => held.Remove(key);
         internal static void Press(KeyboardKeyCode key) => taps.Add(key);
         internal static bool Held(KeyboardKeyCode key) => current.Contains(key);
-        internal static bool Down(KeyboardKeyCode key) => current.Contains(key) && !previous.Contains(key);
         internal static bool AnyDown() => current.Any(k => !previous.Contains(k));
         internal static IEnumerable<KeyboardKeyCode> HeldKeys() => current.ToList();
         internal static IEnumerable<KeyboardKeyCode> DownKeys() => current.Where(k => !previous.Contains(k)).ToList();

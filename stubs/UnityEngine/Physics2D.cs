@@ -132,13 +132,6 @@ namespace UnityEngine
         internal override Vector2 LocalSize => size;
     }
 
-    public class CircleCollider2D : Collider2D
-    {
-        public float radius = 0.5f;
-
-        internal override Vector2 LocalSize => new Vector2(radius * 2, radius * 2);
-    }
-
     public static class Physics2D
     {
         /// <summary>How near two boxes count as touching, like the engine's contact offset.</summary>
