@@ -114,7 +114,7 @@ public class JankenTests : LevelTest
         Play("level_07_classic", () =>
         {
             BossManagers(classic: true);
-            ClassicDialogues();
+            ClassicDialogues(200);
             Floor(0, 16);
             Alex(2.5f);
             GameObject alex = Engine.Prefab("Alex Prefab"), posing = Engine.Prefab("Alex Janken", typeof(AlexMellatroClassic));

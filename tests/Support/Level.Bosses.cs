@@ -40,26 +40,6 @@ public abstract partial class LevelTest
         return dialogue;
     }
 
-    /// <summary>
-    /// The classic levels' dialogues, in place of the modern ones: the box (its text, background and the
-    /// masks that uncover its border and lines) and its manager.
-    /// </summary>
-    protected static void ClassicDialogues()
-    {
-        Find<DialogueManager>("Dialogues").gameObject.SetActive(false);
-        GameObject box = Obj("Classic Dialogue Box"), text = Obj("Classic Text", box), borders = Obj("Borders", box), typing = Obj("Typing", box);
-        Transform Part(string name, GameObject parent) => Obj(name, parent).transform;
-        text.AddComponent<TextMeshPro>();
-        typing.AddComponent<AudioSource>();
-        typing.AddComponent<RandomLoopedSound>().enabled = false;
-        ClassicDialogueBox dialogueBox = Add<ClassicDialogueBox>(box, "translator", text.AddComponent<Translator>(), "text", text.GetComponent<TextMeshPro>(),
-            "background", Part("Background", box), "randomLoopedSound", typing.GetComponent<RandomLoopedSound>(), "hiddenTextMask", Part("Hidden Text", box),
-            "growingLineMask", Part("Growing Line", box), "topBorderMask", Part("Top", borders), "rightBorderMask", Part("Right", borders),
-            "bottomBorderMask", Part("Bottom", borders), "leftBorderMask", Part("Left", borders), "animationSpeed", 200f,
-            "latinCharacterSettings", new ClassicDialogueBox.SettingSet { fontSize = 0.25f, lineSpacing = 1 });
-        Add<DialogueManagerClassic>(Obj("Classic Dialogues"), "dialogueBox", dialogueBox);
-    }
-
     /// <summary>Reads a dialogue's line to its end: it is shown, then confirmed.</summary>
     protected static void Confirm()
     {

@@ -37,15 +37,22 @@ public abstract partial class LevelTest
 
     protected static string Said => Find<TextMeshPro>("Dialogue Text").text;
 
-    /// <summary>
-    /// A classic level's managers: the classic dialogue manager with its box (drawn on a grid of
-    /// squares) in place of the remake one.
-    /// </summary>
+    /// <summary>A classic level's managers, with the classic dialogues in place of the remake ones.</summary>
     protected static GameObject ClassicManagers()
     {
         GameObject managers = Managers(classic: true);
-        managers.GetComponentInChildren<DialogueManager>().gameObject.SetActive(false);
-        GameObject box = Obj("Classic Dialogue Box", managers);
+        ClassicDialogues();
+        return managers;
+    }
+
+    /// <summary>
+    /// The classic levels' dialogues in place of the remake ones: the box (drawn on a grid of
+    /// squares, uncovered by its masks) and its manager.
+    /// </summary>
+    protected static void ClassicDialogues(float animationSpeed = 25)
+    {
+        Find<DialogueManager>("Dialogues").gameObject.SetActive(false);
+        GameObject box = Obj("Classic Dialogue Box");
         GameObject text = Obj("Classic Text", box);
         GameObject borders = Obj("Borders", box, false), sound = Obj("Typing", box);
         sound.AddComponent<AudioSource>();
@@ -54,10 +61,9 @@ public abstract partial class LevelTest
             "background", Obj("Background", box, false).transform, "randomLoopedSound", sound.GetComponent<RandomLoopedSound>(),
             "hiddenTextMask", Obj("Hidden Text", box, false).transform, "growingLineMask", Obj("Growing Line", box, false).transform,
             "topBorderMask", Obj("Top", borders).transform, "rightBorderMask", Obj("Right", borders).transform,
-            "bottomBorderMask", Obj("Bottom", borders).transform, "leftBorderMask", Obj("Left", borders).transform, "animationSpeed", 25f,
-            "latinCharacterSettings", new ClassicDialogueBox.SettingSet { fontSize = 0.25f }, "asianCharacterSettings", new ClassicDialogueBox.SettingSet { fontSize = 0.5f });
-        Add<DialogueManagerClassic>(Obj("Classic Dialogues", managers), "dialogueBox", box.GetComponent<ClassicDialogueBox>());
-        return managers;
+            "bottomBorderMask", Obj("Bottom", borders).transform, "leftBorderMask", Obj("Left", borders).transform, "animationSpeed", animationSpeed,
+            "latinCharacterSettings", new ClassicDialogueBox.SettingSet { fontSize = 0.25f, lineSpacing = 1 }, "asianCharacterSettings", new ClassicDialogueBox.SettingSet { fontSize = 0.5f });
+        Add<DialogueManagerClassic>(Obj("Classic Dialogues"), "dialogueBox", box.GetComponent<ClassicDialogueBox>());
     }
 
     /// <summary>A classic dialogue that starts when Alex walks into it.</summary>
