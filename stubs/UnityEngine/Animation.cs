@@ -95,7 +95,7 @@ namespace UnityEngine
             return new AnimatorStateInfo { stateName = state, normalizedTime = stateTime / StateLength };
         }
 
-        /// <summary>Enters a state by name at a normalized time; a hash that names no state keeps the current one.</summary>
+        /// <summary>Enters a state by name at a normalized time; the state machine behaviours on it get OnStateEnter.</summary>
         public void Play(string stateName, int layer, float normalizedTime)
         {
             Advance();
@@ -107,11 +107,8 @@ namespace UnityEngine
             }
         }
 
-        public void Play(int stateNameHash, int layer, float normalizedTime)
-        {
-            string name = controller?.stateLengths.Keys.FirstOrDefault(k => k.GetHashCode() == stateNameHash) ?? state;
-            Play(name, layer, normalizedTime);
-        }
+        /// <summary>The hash 0, the only one the game passes, is the engine's "the current state".</summary>
+        public void Play(int stateNameHash, int layer, float normalizedTime) => Play(state, layer, normalizedTime);
     }
 }
 

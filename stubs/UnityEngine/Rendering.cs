@@ -50,16 +50,7 @@ namespace UnityEngine
 
     public class Texture2D : Object
     {
-        private Color[] pixels;
-        public readonly int width;
-        public readonly int height;
-
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-            pixels = new Color[width * height];
-        }
+        private Color[] pixels = new Color[0];
 
         public Color[] GetPixels() => (Color[])pixels.Clone();
         public void SetPixels(Color[] colors) => pixels = (Color[])colors.Clone();

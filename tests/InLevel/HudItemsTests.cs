@@ -68,6 +68,16 @@ public class HudItemsTests : LevelTest
     }
 
     [Fact]
+    public void In_retro_mode_the_powder_makes_alex_flash_in_the_target_colour_where_his_art_has_the_source_colour()
+    {
+        InventoryManager.OverrideCurrentItems(new[] { ItemType.TeleportPowder });
+        Play("level_01_classic", () => { InLevel(classic: true); Floor(0, 8); Alex(2.5f); });
+        Press(KeyboardKeyCode.Z);
+        Sprite shown = AKUtils.Alex().GetComponentInChildren<SpriteRenderer>().sprite;
+        Assert.Equal(new[] { Color.green, Color.blue, Color.green, Color.white }, shown.texture.GetPixels());
+    }
+
+    [Fact]
     public void No_item_is_used_while_paused_crouching_or_dead_nor_where_items_are_forbidden()
     {
         InventoryManager.OverrideCurrentItems(new[] { ItemType.Life });

@@ -27,6 +27,24 @@ public class SwapTests : LevelTest
         Add<SpriteSwap>(tree, "classicSprite", Asset<Sprite>("Retro Tree"));
         Add<ScaleSwap>(tree, "retroScale", new Vector3(2, 2, 1));
         Add<StateSwap>(Obj("Scenery"), "remakeGameObjects", new[] { Obj("Remake Hills") }, "classicGameObjects", new[] { Obj("Retro Hills") });
+
+        RuntimeAnimatorController remake = Asset<RuntimeAnimatorController>("Bird"), retro = Asset<RuntimeAnimatorController>("Retro Bird");
+        Engine.State(remake, "fly", 2, Asset<AnimatorStateName>("Fly", "stateName", "fly"));
+        Engine.State(retro, "fly", 2);
+        GameObject bird = Obj("Bird");
+        bird.AddComponent<Animator>().runtimeAnimatorController = remake;
+        Add<AnimatorSwap>(bird, "remakeAnimatorController", remake, "classicAnimatorController", retro);
+    }
+
+    private static float BirdTime => Find<Animator>("Bird").GetCurrentAnimatorStateInfo(0).normalizedTime;
+
+    /// <summary>The bird's animator runs the given controller in its fly state, still flapping, about where it was before the swap's frames.</summary>
+    private static void AssertBirdFlies(string controller, float timeBefore)
+    {
+        Animator bird = Find<Animator>("Bird");
+        Assert.Equal(controller, bird.runtimeAnimatorController.name);
+        Assert.True(bird.GetCurrentAnimatorStateInfo(0).IsName("fly") && bird.GetBool("flapping"));
+        Assert.InRange(BirdTime, timeBefore, timeBefore + 0.1f);
     }
 
     /// <summary>
@@ -55,8 +73,14 @@ public class SwapTests : LevelTest
         InventoryManager.OverrideCurrentItems(new[] { ItemType.PowerBracelet });
         Play("level_01", () => Level());
         Assert.Equal("Tree", Find<SpriteRenderer>("Tree").sprite.name);
+        Animator bird = Find<Animator>("Bird");
+        bird.Play("fly", 0, 0);
+        bird.SetBool("flapping", true);
+        Engine.Seconds(1);
 
+        float time = BirdTime;
         Swap();
+        AssertBirdFlies("Retro Bird", time);
         Assert.True(ModeSwapManager.RetroMode);
         Assert.False(ModeSwapManager.Swapping);
         Assert.Equal("Retro Tree", Find<SpriteRenderer>("Tree").sprite.name);
@@ -64,7 +88,9 @@ public class SwapTests : LevelTest
         Assert.True(Shown("Retro Hills") && !Shown("Remake Hills"));
         Assert.Equal("Retro bracelet", Find<SpriteRenderer>("Item").sprite.name);
 
+        time = BirdTime;
         Swap();
+        AssertBirdFlies("Bird", time);
         Assert.False(ModeSwapManager.RetroMode);
         Assert.Equal("Tree", Find<SpriteRenderer>("Tree").sprite.name);
         Assert.Equal(Vector3.one, Find<Transform>("Tree").localScale);

@@ -86,6 +86,9 @@ public abstract partial class LevelTest : MenuTest
         return managers;
     }
 
+    /// <summary>The colour of Alex's suit in his art, which his flash recolours.</summary>
+    protected static readonly Color AlexSuit = new Color(1, 0, 0, 1);
+
     /// <summary>Alex as his prefab holds him, standing on the floor at x and facing right.</summary>
     protected static GameObject Alex(float x)
     {
@@ -94,7 +97,9 @@ public abstract partial class LevelTest : MenuTest
         Add<BoxCollider2D>(alex, "size", new Vector2(0.75f, 1.4f), "offset", new Vector2(0, -0.05f));
         Add<Rigidbody2D>(alex, "isKinematic", true);
         GameObject sprite = Obj("Sprite", alex);
-        sprite.AddComponent<SpriteRenderer>();
+        Texture2D art = Asset<Texture2D>("Alex");
+        art.SetPixels(new[] { AlexSuit, Color.blue, AlexSuit, Color.white });
+        sprite.AddComponent<SpriteRenderer>().sprite = Sprite.Create(art, new Rect(0, 0, 2, 2), new Vector2(0.5f, 0.5f), 2);
         sprite.AddComponent<Animator>();
         Box(Obj("Head", alex).At(0, 0.7f), 0.5f, 0.1f).gameObject.AddComponent<AlexHeadController>();
         Box(Obj("Assisted Collider", alex).At(0, -0.2f), 0.5f, 1).gameObject.AddComponent<AlexAssistedCollider>();
@@ -116,7 +121,7 @@ public abstract partial class LevelTest : MenuTest
             "waveSpawnLeft", Obj("Wave Left", alex).At(-0.75f, 0).transform, "waveSpawnRight", Obj("Wave Right", alex).At(0.75f, 0).transform, "canUseWave", true);
         Add<AlexSoundController>(alex, "jumpAudioSource", alex.AddComponent<AudioSource>(), "jumpSound", sounds, "afterJumpSound", sounds, "punchSound", sounds, "crouchSound", sounds);
         alex.AddComponent<AlexInvincibilityController>();
-        Add<AlexFlashingColor>(alex, "colorDuration", 0.1f, "targetColors", new[] { Color.green, Color.white });
+        Add<AlexFlashingColor>(alex, "colorDuration", 0.1f, "sourceColor", AlexSuit, "targetColors", new[] { Color.green, Color.white });
         Add<AlexCinematicMovement>(alex, "speed", 4f);
         return alex;
     }
