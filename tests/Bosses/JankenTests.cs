@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Headless;
 using Rewired;
 using TMPro;
@@ -81,36 +82,47 @@ public class JankenTests : LevelTest
         Assert.True(GameObject.Find("Mellatro"));
     }
 
+    /// <summary>Plays a match at two launches of the game whose engine numbers differ; returns the hands each showed.</summary>
+    private static List<string>[] TwoLaunches(System.Func<List<string>> match)
+    {
+        var hands = new List<string>[2];
+        for (int run = 0; run < 2; run++)
+        {
+            Engine.Reset(); // the game launched again
+            Random.InitState(1000 * run); // the engine's numbers differ from launch to launch
+            hands[run] = match();
+        }
+        return hands;
+    }
+
     [Fact]
     public void The_telepathy_ball_shows_the_boss_hesitating_then_its_hand_first_choices_then_seeded_random()
     {
         InventoryManager.OverrideCurrentItems(new[] { ItemType.TelepathyBall });
-        var played = new List<string>[2];
-        for (int run = 0; run < 2; run++)
+        List<string>[] played = TwoLaunches(() =>
         {
-            Engine.Reset(); // the game launched again
             Arena("firstChoices", new[] { JankenChoice.Scissors }, "randomSeed", (byte)7);
             Meet();
-            played[run] = new List<string>();
+            var hands = new List<string>();
             for (int round = 0; round < 2; round++)
             {
                 var shown = new HashSet<string>();
                 for (int i = 0; i < 25; i++, Engine.Frame()) shown.Add(BossHand);
                 Assert.True(shown.Count > 1);
                 Engine.Frame(10);
-                played[run].Add(BossHand);
+                hands.Add(BossHand);
                 Round((JankenChoice)(((int)System.Enum.Parse<JankenChoice>(BossHand) + 1) % 3));
             }
             Assert.Null(GameObject.Find("Mellatro"));
-        }
+            return hands;
+        });
         Assert.Equal("Scissors", played[0][0]);
         Assert.Equal(played[0], played[1]);
     }
 
-    [Fact]
-    public void The_classic_janken_is_played_as_Alex_in_his_janken_pose_and_won_goes_to_the_fight_with_the_boss_head()
+    /// <summary>The classic janken (level 7) at x 5, Alex's place at 6, its boss and the boss's head and body for the fight after it.</summary>
+    private static void ClassicArena()
     {
-        GameObject body = null, head = null;
         Play("level_07_classic", () =>
         {
             BossManagers(classic: true);
@@ -123,8 +135,7 @@ public class JankenTests : LevelTest
             Obj("Sprite", posing).AddComponent<Animator>().gameObject.AddComponent<SpriteRenderer>();
             GameObject boss = Obj("Mellatro", (Transform)null, false).At(9, 1);
             Obj("Sprite", boss).AddComponent<Animator>();
-            body = Obj("Boss Body").At(9, 1);
-            head = Boss("Boss Head", 9, 1, 2);
+            GameObject body = Obj("Boss Body").At(9, 1), head = Boss("Boss Head", 9, 1, 2);
             head.transform.SetParent(body.transform);
             Add<Rigidbody2D>(head, "isKinematic", true);
             Add<BossHead>(head, "firstPosition", Obj("Head Place").At(7.2f, 1).transform, "relocationSpeed", 4f, "hitFreezeTime", 0.5f,
@@ -145,6 +156,31 @@ public class JankenTests : LevelTest
             won.afterDialogueAction.AddListener(match.EvaluateResults);
             fight.afterDialogueAction.AddListener(match.StartFight);
         });
+    }
+
+    [Fact]
+    public void The_classic_boss_hesitates_alike_at_each_launch_as_it_seeds_the_random_numbers()
+    {
+        InventoryManager.OverrideCurrentItems(new[] { ItemType.TelepathyBall });
+        List<string>[] shown = TwoLaunches(() =>
+        {
+            ClassicArena();
+            WalkTo(5);
+            Engine.Seconds(1);
+            Press(KeyboardKeyCode.C, 5);
+            var hands = new List<string>();
+            for (int i = 0; i < 25; i++, Engine.Frame()) hands.Add(BossHand);
+            return hands;
+        });
+        Assert.True(shown[0].Distinct().Count() > 1);
+        Assert.Equal(shown[0], shown[1]);
+    }
+
+    [Fact]
+    public void The_classic_janken_is_played_as_Alex_in_his_janken_pose_and_won_goes_to_the_fight_with_the_boss_head()
+    {
+        ClassicArena();
+        GameObject body = Find<Transform>("Boss Body").gameObject, head = Find<Transform>("Boss Head").gameObject;
         string Said() => Find<TextMeshPro>("Classic Text").text;
 
         WalkTo(5);
