@@ -6,6 +6,8 @@ using Epic.OnlineServices.Connect;
 using Epic.OnlineServices.Platform;
 using System;
 using UnityEngine;
+using Credentials = Epic.OnlineServices.Auth.Credentials;
+using LoginOptions = Epic.OnlineServices.Auth.LoginOptions;
 
 /// <summary>
 /// Initializes the Epic platform, logs the user in through a fallback chain, then signs in to game
@@ -119,9 +121,9 @@ public class EpicManager : Singleton<EpicManager>
 
     void ExchangeCodeLogin(Action errorCallback)
     {
-        Epic.OnlineServices.Auth.LoginOptions loginOptions = new Epic.OnlineServices.Auth.LoginOptions()
+        LoginOptions loginOptions = new LoginOptions()
         {
-            Credentials = new Epic.OnlineServices.Auth.Credentials()
+            Credentials = new Credentials()
             {
                 Type = LoginCredentialType.ExchangeCode,
                 Token = token
@@ -145,9 +147,9 @@ public class EpicManager : Singleton<EpicManager>
 
     void PersistentAuthLogin(Action errorCallback)
     {
-        Epic.OnlineServices.Auth.LoginOptions loginOptions = new Epic.OnlineServices.Auth.LoginOptions()
+        LoginOptions loginOptions = new LoginOptions()
         {
-            Credentials = new Epic.OnlineServices.Auth.Credentials()
+            Credentials = new Credentials()
             {
                 Type = LoginCredentialType.PersistentAuth
             },
@@ -170,9 +172,9 @@ public class EpicManager : Singleton<EpicManager>
 
     void AccountPortalLogin()
     {
-        Epic.OnlineServices.Auth.LoginOptions loginOptions = new Epic.OnlineServices.Auth.LoginOptions()
+        LoginOptions loginOptions = new LoginOptions()
         {
-            Credentials = new Epic.OnlineServices.Auth.Credentials()
+            Credentials = new Credentials()
             {
                 Type = LoginCredentialType.AccountPortal
             },

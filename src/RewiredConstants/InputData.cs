@@ -17,8 +17,7 @@ namespace RewiredConstants
             UserData data = new UserData();
             foreach (FieldInfo field in typeof(Action).GetFields())
             {
-                InputActionType type = field.Name.EndsWith("Axis") ? InputActionType.Axis : InputActionType.Button;
-                data.actions.Add(new InputAction((int)field.GetValue(null), field.Name.Replace('_', ' '), type));
+                data.actions.Add(new InputAction((int)field.GetValue(null), field.Name.Replace('_', ' ')));
             }
 
             Bind(data, Action.Movement_Left, keys.left);

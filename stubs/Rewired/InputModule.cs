@@ -21,7 +21,7 @@ namespace Rewired.Integration.UnityUI
             if (!system || EventSystem.current != system) return;
             GameObject selected = system.currentSelectedGameObject;
             Player player = ReInput.players.GetPlayer(0);
-            if (player.GetButtonDown("UI Confirm") && selected) EventSystem.Execute<ISubmitHandler>(selected, h => h.OnSubmit(new BaseEventData { selectedObject = selected }));
+            if (player.GetButtonDown("UI Confirm") && selected) EventSystem.Execute<ISubmitHandler>(selected, h => h.OnSubmit(new BaseEventData()));
             MoveDirection direction = Direction(player.GetAxis("UI Horizontal Axis"), player.GetAxis("UI Vertical Axis"));
             if (direction == MoveDirection.None)
             {
@@ -33,7 +33,7 @@ namespace Rewired.Integration.UnityUI
             nextMoveTime = now + (direction == heldDirection ? RepeatRate : RepeatDelay);
             heldDirection = direction;
             if (!selected) return;
-            AxisEventData data = new AxisEventData { moveDir = direction, selectedObject = selected };
+            AxisEventData data = new AxisEventData { moveDir = direction };
             foreach (UnityEngine.UI.Selectable s in selected.components.OfType<UnityEngine.UI.Selectable>().ToList())
             {
                 if (s.isActiveAndEnabled) s.OnMove(data);

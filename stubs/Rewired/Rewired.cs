@@ -12,16 +12,12 @@ namespace Rewired
 {
     public enum ControllerType
     {
-        Keyboard,
-        Mouse,
-        Joystick,
-        Custom
+        Keyboard
     }
 
     public enum AxisRange
     {
         Full,
-        Positive,
         Negative
     }
 
@@ -29,12 +25,6 @@ namespace Rewired
     {
         Positive,
         Negative
-    }
-
-    public enum InputActionType
-    {
-        Axis,
-        Button
     }
 
     public struct ControllerPollingInfo
@@ -46,16 +36,14 @@ namespace Rewired
 
     public class InputAction
     {
-        public InputAction(int id, string name, InputActionType type)
+        public InputAction(int id, string name)
         {
             this.id = id;
             this.name = name;
-            this.type = type;
         }
 
         public int id { get; }
         public string name { get; }
-        public InputActionType type { get; }
     }
 
     public class ActionElementMap
@@ -76,7 +64,6 @@ namespace Rewired
     {
         private readonly List<ActionElementMap> maps = new List<ActionElementMap>();
 
-        public ControllerType controllerType => ControllerType.Keyboard;
         public IEnumerable<ActionElementMap> AllMaps => maps;
         public IEnumerable<ActionElementMap> ElementMapsWithAction(int actionId) => maps.Where(m => m.actionId == actionId);
         public void ClearElementMaps() => maps.Clear();
@@ -124,15 +111,13 @@ namespace Rewired
         private readonly Dictionary<int, float> lastPressedAt = new Dictionary<int, float>();
         private readonly HashSet<string> unknownActions = new HashSet<string>();
 
-        internal Player(int id, string name)
+        internal Player(int id)
         {
             this.id = id;
-            this.name = name;
             controllers = new ControllerHelper(this);
         }
 
         public int id { get; }
-        public string name { get; }
         public ControllerHelper controllers { get; }
 
         internal void Update(float now)
@@ -236,8 +221,7 @@ namespace Rewired
 
                 internal MapHelper(ControllerHelper helper) { this.helper = helper; }
 
-                public IEnumerable<ControllerMap> GetAllMaps(ControllerType controllerType) =>
-                    controllerType == ControllerType.Keyboard ? new[] { helper.keyboardMap } : new ControllerMap[0];
+                public IEnumerable<ControllerMap> GetAllMaps(ControllerType controllerType) => new[] { helper.keyboardMap };
             }
         }
     }
@@ -310,7 +294,7 @@ namespace Rewired
             Player player = allPlayers.FirstOrDefault(p => p.id == id);
             if (player == null && id == 0)
             {
-                player = new Player(0, "Player0");
+                player = new Player(0);
                 SetDefaultMaps(player);
                 allPlayers.Add(player);
             }

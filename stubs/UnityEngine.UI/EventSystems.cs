@@ -17,7 +17,6 @@ namespace UnityEngine.EventSystems
 
     public class BaseEventData
     {
-        public GameObject selectedObject { get; internal set; }
     }
 
     public class AxisEventData : BaseEventData
@@ -75,8 +74,8 @@ namespace UnityEngine.EventSystems
             if (selected == this.selected) return;
             GameObject previous = this.selected;
             this.selected = selected;
-            if (previous) Execute<IDeselectHandler>(previous, h => h.OnDeselect(new BaseEventData { selectedObject = selected }));
-            if (selected) Execute<ISelectHandler>(selected, h => h.OnSelect(new BaseEventData { selectedObject = selected }));
+            if (previous) Execute<IDeselectHandler>(previous, h => h.OnDeselect(new BaseEventData()));
+            if (selected) Execute<ISelectHandler>(selected, h => h.OnSelect(new BaseEventData()));
         }
 
         internal static void Execute<T>(GameObject target, System.Action<T> call)

@@ -15,7 +15,6 @@ namespace UnityEngine.UI
         public enum Mode
         {
             None = 0,
-            Horizontal = 1,
             Vertical = 2,
             Automatic = 3,
             Explicit = 4
@@ -61,7 +60,7 @@ namespace UnityEngine.UI
                 };
             }
             bool horizontal = direction == MoveDirection.Left || direction == MoveDirection.Right;
-            if (nav.mode == Navigation.Mode.None || nav.mode == Navigation.Mode.Vertical && horizontal || nav.mode == Navigation.Mode.Horizontal && !horizontal) return null;
+            if (nav.mode == Navigation.Mode.None || nav.mode == Navigation.Mode.Vertical && horizontal) return null;
             Vector3 dir = direction switch
             {
                 MoveDirection.Up => new Vector3(0, 1, 0),

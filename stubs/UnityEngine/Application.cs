@@ -25,9 +25,7 @@ namespace UnityEngine
 
     public enum FullScreenMode
     {
-        ExclusiveFullScreen,
         FullScreenWindow,
-        MaximizedWindow,
         Windowed
     }
 
@@ -84,8 +82,6 @@ namespace UnityEngine
     {
         public int width;
         public int height;
-
-        public override string ToString() => width + " x " + height;
     }
 
     public static class Screen

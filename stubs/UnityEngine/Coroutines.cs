@@ -24,22 +24,16 @@ namespace UnityEngine
     {
     }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
     public abstract class CustomYieldInstruction
     {
         public abstract bool keepWaiting { get; }
     }
 
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
+    public sealed class WaitForSecondsRealtime : YieldInstruction
     {
         internal readonly float seconds;
 
         public WaitForSecondsRealtime(float time) { seconds = time; }
-
-        public override bool keepWaiting => false;
     }
 
     public sealed class WaitUntil : CustomYieldInstruction

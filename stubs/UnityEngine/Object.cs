@@ -244,18 +244,14 @@ namespace UnityEngine
 
     public class RectTransform : Transform
     {
-        public Vector2 sizeDelta;
-
         public enum Axis
         {
             Horizontal,
             Vertical
         }
 
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            if (axis == Axis.Horizontal) sizeDelta.x = size; else sizeDelta.y = size;
-        }
+        /// <summary>Layout: nothing is drawn, and the game reads no size back.</summary>
+        public void SetSizeWithCurrentAnchors(Axis axis, float size) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

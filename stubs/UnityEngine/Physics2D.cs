@@ -38,16 +38,14 @@ namespace UnityEngine
     public struct ContactFilter2D
     {
         public bool useTriggers;
-        public bool useLayerMask;
         public LayerMask layerMask;
 
-        internal bool Accepts(Collider2D c) => (useTriggers || !c.isTrigger) && (!useLayerMask || (layerMask.value & (1 << c.gameObject.layer)) != 0);
+        internal bool Accepts(Collider2D c) => useTriggers || !c.isTrigger;
     }
 
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
     }
 
@@ -68,7 +66,7 @@ namespace UnityEngine
         public void AddForce(Vector2 force, ForceMode2D mode)
         {
             if (!Dynamic) return;
-            velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.fixedDeltaTime;
+            velocity += (mode == ForceMode2D.Impulse ? force : force * Time.fixedDeltaTime) * (1 / mass);
         }
 
         internal void Step(float dt)
@@ -205,7 +203,7 @@ namespace UnityEngine
         private static void Send(Collider2D self, Collider2D other, bool trigger, string phase)
         {
             if (self.destroyed || other.destroyed) return;
-            object argument = trigger ? other : new Collision2D { collider = other, otherCollider = self };
+            object argument = trigger ? other : new Collision2D { collider = other };
             string message = (trigger ? "OnTrigger" : "OnCollision") + phase + "2D";
             Runtime.SendToObject(self.gameObject, message, argument);
             Rigidbody2D body = self.attachedRigidbody;
@@ -242,11 +240,8 @@ namespace UnityEngine
 
 namespace UnityEngine.Tilemaps
 {
-    /// <summary>A tile map's collider, as one box over the tiles (the size the scene gives it).</summary>
+    /// <summary>A tile map's collider; its tiles are scene data, so it has no shape here.</summary>
     public class TilemapCollider2D : Collider2D
     {
-        public Vector2 size = new Vector2(1, 1);
-
-        internal override Vector2 LocalSize => size;
     }
 }

@@ -28,7 +28,7 @@ namespace UnityEngine
         internal static bool inFixedStep;
         internal static float time, unscaledTime, deltaTime, unscaledDeltaTime, fixedTime;
         private static float fixedAccumulator;
-        private enum Phase { Update, Fixed, EndOfFrame }
+        private enum Phase { Update, EndOfFrame }
 
         /// <summary>Lets the other stand-ins forget what they recorded when the host resets the engine.</summary>
         internal static event Action Resetting;
@@ -384,8 +384,6 @@ namespace UnityEngine
             {
                 case WaitForEndOfFrame _:
                     return phase == Phase.EndOfFrame;
-                case WaitForFixedUpdate _:
-                    return phase == Phase.Fixed;
                 case Coroutine c:
                     return phase == Phase.Update && c.done;
                 case AsyncOperation op:
@@ -493,7 +491,6 @@ namespace UnityEngine
                 {
                     CallAll("FixedUpdate");
                     Physics2D.Step();
-                    RunRoutines(Phase.Fixed);
                 }
                 finally
                 {
