@@ -103,10 +103,11 @@ public class AudioManager : AbstractSwap {
     private bool reverbEnabled;
 
     protected override void Awake() {
-        // A duplicate removes only this component and still runs the rest of Awake on it.
+        // A duplicate removes only this component and skips the rest of Awake.
         if (AudioManager.Instance != null) {
             Debug.LogWarning("There are more than one instance of type " + GetType());
             Destroy(this);
+            return;
         } else {
             AudioManager.Instance = this;
         }
@@ -170,8 +171,11 @@ public class AudioManager : AbstractSwap {
     protected override void OnDestroy() {
         base.OnDestroy();
 
-        // 10 on each slider is full scale, so the mixer is left at 0 dB for whatever loads next.
-        SetVolume(10, 10, 10);
+        // 10 on each slider is full scale, so the mixer is left at 0 dB for whatever loads next. A
+        // duplicate leaves the volumes alone.
+        if (AudioManager.Instance == this) {
+            SetVolume(10, 10, 10);
+        }
     }
 
     public void PlaySound(AbstractSoundSwap abstractSoundSwap) {
@@ -304,8 +308,9 @@ public class AudioManager : AbstractSwap {
         float targetMusicPitchTime = Time.time + time;
         float pitchIncrement = targetMusicPitch - sourceMusicPitch;
 
-        while (Time.time <= targetMusicPitchTime) {
-            // Fraction of the ramp done, running from 0 to 1. A time of 0 divides by zero here.
+        // A time of 0 skips the loop, so the pitch is set at once below.
+        while (Time.time < targetMusicPitchTime) {
+            // Fraction of the ramp done, running from 0 to 1.
             float current = 1 - ((targetMusicPitchTime - Time.time) / time);
             float newPitch = sourceMusicPitch + (pitchIncrement * current);
 
@@ -429,12 +434,12 @@ public class AudioManager : AbstractSwap {
         }
     }
 
+    /// <summary>
+    /// Both sources stop, so the muted one can't be heard again after a swap.
+    /// </summary>
     public void StopMusic() {
-        if (RetroMode) {
-            retroMusicAudioSource.Stop();
-        } else {
-            remakeMusicAudioSource.Stop();
-        }
+        retroMusicAudioSource.Stop();
+        remakeMusicAudioSource.Stop();
     }
 
     public void PlayMusicCrossFade(AbstractSoundSwap music, float delay) {

@@ -110,8 +110,10 @@ public class RandomLoopedSound : AbstractSwap
     private void Stop()
     {
         audioSource.Stop();
-        // Stops both the wait before the first play and any running loop.
+        // Stops both the wait before the first play and any running loop, so a Swap no longer
+        // restarts it.
         StopAllCoroutines();
+        playing = false;
     }
 
     public override void Swap()

@@ -120,4 +120,31 @@ public class SwapTests : LevelTest
         Swap();
         Assert.True(ModeSwapManager.RetroMode);
     }
+
+    [Fact]
+    public void Music_stopped_and_a_sound_stopped_off_screen_stay_silent_through_a_swap()
+    {
+        Play("level_01", () =>
+        {
+            Level();
+            LevelMusic();
+            Waterline(6, 50);
+            LowerStage();
+            RidePickup<MotorbikeItem>(ItemType.Boat, 3.5f, "motorbikePrefab", Motorbike(Walker(), Faller(Swimmer(Walker()))));
+            Enemy(12, 0.75f);
+            GameObject stream = Obj("Stream").At(1, 1);
+            stream.AddComponent<SpriteRenderer>();
+            stream.AddComponent<AudioSource>();
+            Add<RandomLoopedSound>(stream, "sound", Sound(stream, 1), "autoDelay", true, "startPlayingOnBecameVisible", true);
+        });
+        WalkTo(3.7f);
+        Press(KeyboardKeyCode.Z);
+        Assert.True(Find<AudioSource>("Stream").isPlaying && Find<AudioSource>("retroMusicAudioSource").isPlaying);
+
+        Drive(600, () => Camera.main.transform.position.y < -6);
+        Swap();
+        Assert.True(ModeSwapManager.RetroMode);
+        Assert.False(Find<AudioSource>("retroMusicAudioSource").isPlaying);
+        Assert.False(Find<AudioSource>("Stream").isPlaying);
+    }
 }
