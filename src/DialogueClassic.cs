@@ -27,8 +27,8 @@ public class DialogueClassic : AbstractDialogue
         {
             if (dialogueTrigger is DialogueTrigger.Collision)
             {
-                // This looks for a 3D Collider, unlike the 2D trigger that calls this method.
-                Destroy(GetComponent<Collider>());
+                // The trigger is removed so a Collision dialogue cannot start again.
+                Destroy(GetComponent<Collider2D>());
                 StartDialogue();
             }
         }

@@ -262,6 +262,9 @@ public class DialogueManager : AbstractDialogueManager
         {
             dialogueBox.transform.position = dialoguePosition.position;
             dialogueBackground.flipY = false;
+            dialogueText.rectTransform.localPosition = new Vector3(dialogueText.rectTransform.localPosition.x,
+                regularTextPositionOffset,
+                dialogueText.rectTransform.localPosition.z);
             // If the bubble would sit too high above the camera, it is mirrored below the speaker
             // and flipped.
             if (dialogueBox.transform.position.y - cameraTransform.position.y > maxRelativeDialogueBoxHeight)
@@ -270,6 +273,9 @@ public class DialogueManager : AbstractDialogueManager
                                                  new Vector2(dialoguePosition.localPosition.x,
                                                      dialoguePosition.localPosition.y);
                 dialogueBackground.flipY = true;
+                dialogueText.rectTransform.localPosition = new Vector3(dialogueText.rectTransform.localPosition.x,
+                    flippedTextPositionOffset,
+                    dialogueText.rectTransform.localPosition.z);
             }
         }
         else
@@ -310,7 +316,10 @@ public class DialogueManager : AbstractDialogueManager
     private IEnumerator TypewriterCoroutine()
     {
         var retroSound = RetroTypewriterSoundCoroutine();
-        StartCoroutine(retroSound);
+        if (currentDialogue[0].typewriterSound)
+        {
+            StartCoroutine(retroSound);
+        }
         // The loop also ends when the line is removed or reset to -1 under it.
         while (charactersShown >= 0 && currentDialogue.Count > 0 &&
                charactersShown < currentDialogue[0].text.Length)
@@ -338,8 +347,8 @@ public class DialogueManager : AbstractDialogueManager
     }
 
     /// <summary>
-    /// In retro mode the sound repeats back to back for the whole typing time; it needs
-    /// typewriterSound to be set.
+    /// In retro mode the sound repeats back to back for the whole typing time; it is started only
+    /// for lines with a typewriterSound.
     /// </summary>
     private IEnumerator RetroTypewriterSoundCoroutine()
     {
@@ -477,6 +486,8 @@ public class DialogueManager : AbstractDialogueManager
 
     private void NextDialogueLine()
     {
+        // A typing coroutine still in its last wait would otherwise type the next line too.
+        StopAllCoroutines();
         currentDialogue.RemoveAt(0);
         charactersShown = -1;
     }

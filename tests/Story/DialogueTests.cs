@@ -78,6 +78,21 @@ public class DialogueTests : LevelTest
     }
 
     [Fact]
+    public void A_line_without_a_typing_sound_is_typed_too()
+    {
+        Play("level_01", () =>
+        {
+            Managers();
+            Floor(0, 8);
+            Alex(2.5f);
+            Talk(Obj("Sign").At(4, 0.75f), DialogueTrigger.Collision, "Quiet").lines[0].typewriterSound = null;
+        });
+
+        HoldFor(KeyboardKeyCode.RightArrow, 0.5f);
+        Assert.Equal("Quiet", Said);
+    }
+
+    [Fact]
     public void Only_when_every_villager_of_a_level_was_spoken_to_does_the_talked_to_all_mark_stay()
     {
         Village("Bread!", "Iron!");
@@ -123,7 +138,7 @@ public class DialogueTests : LevelTest
     }
 
     [Fact]
-    public void A_classic_dialogue_draws_its_box_before_a_confirm_moves_on_and_gives_control_back_at_the_end()
+    public void A_classic_dialogue_draws_its_box_before_a_confirm_moves_on_gives_control_back_at_the_end_and_drops_its_trigger()
     {
         Play("level_01_classic", () =>
         {
@@ -148,5 +163,6 @@ public class DialogueTests : LevelTest
         Assert.Equal("", ClassicBoxText.text);
         Assert.True(PauseManager.Instance.PauseMenuAvailable);
         Assert.True(AKUtils.AlexMovementController().enabled);
+        Assert.False(Find<DialogueClassic>("Classic Dialogue").GetComponent<Collider2D>());
     }
 }
