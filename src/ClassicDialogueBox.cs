@@ -205,7 +205,7 @@ public class ClassicDialogueBox : MonoBehaviour
             if (Time.time >= lastSquareRevealingTime + (1 / animationSpeed))
             {
                 int squaresPassed = (int)((Time.time - lastSquareRevealingTime) / (1 / animationSpeed));
-                revealedSquares = Mathf.Clamp(revealedSquares + squaresPassed, 0, columnCount + 2);
+                revealedSquares = Mathf.Clamp(revealedSquares + squaresPassed, 0, lineCount + 1);
                 rightBorderMask.localScale = new Vector3((lineCount + 1 - revealedSquares) * squareSize, squareSize);
                 lastSquareRevealingTime = Time.time;
             }
@@ -221,7 +221,7 @@ public class ClassicDialogueBox : MonoBehaviour
             if (Time.time >= lastSquareRevealingTime + (1 / animationSpeed))
             {
                 int squaresPassed = (int)((Time.time - lastSquareRevealingTime) / (1 / animationSpeed));
-                revealedSquares = Mathf.Clamp(revealedSquares + squaresPassed, 0, columnCount + 2);
+                revealedSquares = Mathf.Clamp(revealedSquares + squaresPassed, 0, columnCount + 1);
                 bottomBorderMask.localScale = new Vector3((columnCount + 1 - revealedSquares) * squareSize, squareSize);
                 lastSquareRevealingTime = Time.time;
             }
@@ -238,7 +238,7 @@ public class ClassicDialogueBox : MonoBehaviour
             if (Time.time >= lastSquareRevealingTime + (1 / animationSpeed))
             {
                 int squaresPassed = (int)((Time.time - lastSquareRevealingTime) / (1 / animationSpeed));
-                revealedSquares = Mathf.Clamp(revealedSquares + squaresPassed, 0, columnCount + 2);
+                revealedSquares = Mathf.Clamp(revealedSquares + squaresPassed, 0, lineCount);
                 leftBorderMask.localScale = new Vector3((lineCount - revealedSquares) * squareSize, squareSize);
                 lastSquareRevealingTime = Time.time;
             }

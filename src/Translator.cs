@@ -106,6 +106,7 @@ public class Translator : MonoBehaviour
                 if (translatableFont.fonts[i].IsCompatibleWith(OptionsManager.Language))
                 {
                     SetTranslationFont(translatableFont.fonts[i]);
+                    fontLoaded = true;
                 }
             }
         }
