@@ -64,7 +64,9 @@ public class DemoMenu : AbstractMainMenu
 
     void Update()
     {
-        if (player.GetButtonDown("UI Extra Settings"))
+        // Options open only once Start has shown the menu: hiding this object earlier would stop
+        // Start before the music, logo, buttons and selection are set up.
+        if (GetComponent<FirstElementSelector>().enabled && player.GetButtonDown("UI Extra Settings"))
         {
             ShowOptions();
         }

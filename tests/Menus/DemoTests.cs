@@ -19,6 +19,20 @@ public class DemoTests : MenuTest
     }
 
     [Fact]
+    public void The_options_key_during_the_intro_leaves_the_menu_to_appear()
+    {
+        Scenes.Register(demoMode: true);
+        Engine.LoadScene(Scenes.Boot);
+        for (int i = 0; i < 600 && Engine.SceneName != "demo_menu"; i++) Engine.Frame();
+        Press(KeyboardKeyCode.E);
+        Engine.Seconds(4);
+
+        Assert.Equal("level_01", Selected);
+        Press(KeyboardKeyCode.Return);
+        Assert.Equal("level_01", Engine.SceneName);
+    }
+
+    [Fact]
     public void Cancel_in_the_demo_menu_quits()
     {
         Boot(demoMode: true);
