@@ -227,7 +227,8 @@ public class EpicManager : Singleton<EpicManager>
         });
 
         // On auth expiration the whole game services login is repeated for the same account; each
-        // call registers a new notification and overwrites the stored id.
+        // call replaces the previous notification, so only one is registered at a time.
+        s_PlatformInterface.GetConnectInterface().RemoveNotifyAuthExpiration(authExpirationCallbackId);
         authExpirationCallbackId = s_PlatformInterface.GetConnectInterface().AddNotifyAuthExpiration(new AddNotifyAuthExpirationOptions(), null, data =>
         {
             GameServicesLogin(localUserId);

@@ -1,7 +1,8 @@
 // Stand-in for the Epic Online Services C# SDK's Connect interface (namespace
 // Epic.OnlineServices.Connect): sign-in to the game services with an Epic access token. An
 // account with no game services user yet is answered InvalidUser with a continuance token, which
-// CreateUser turns into a user; later sign-ins of that account succeed with the same user.
+// CreateUser turns into a user; later sign-ins of that account succeed with the same user. A run
+// or a test can make the auth expire (ExpireAuth), which answers the expiration notifications.
 using System.Collections.Generic;
 using Epic.OnlineServices.Auth;
 using Epic.OnlineServices.Platform;
@@ -61,7 +62,11 @@ namespace Epic.OnlineServices.Connect
         /// <summary>The stand-in's recording: the user last signed in to the game services.</summary>
         public static ProductUserId LoggedInUser { get; private set; }
 
+        /// <summary>The stand-in's recording: the sign-ins to the game services asked for.</summary>
+        public static int Logins { get; private set; }
+
         internal static readonly Dictionary<EpicAccountId, ProductUserId> Users = new Dictionary<EpicAccountId, ProductUserId>();
+        private static readonly List<ConnectInterface> interfaces = new List<ConnectInterface>();
 
         private readonly PlatformInterface platform;
         private readonly Dictionary<ulong, OnAuthExpirationCallback> expirationNotifications = new Dictionary<ulong, OnAuthExpirationCallback>();
@@ -72,17 +77,36 @@ namespace Epic.OnlineServices.Connect
             UnityEngine.Runtime.Resetting += () =>
             {
                 LoggedInUser = null;
+                Logins = 0;
                 Users.Clear();
+                interfaces.Clear();
             };
         }
 
         internal ConnectInterface(PlatformInterface platform)
         {
             this.platform = platform;
+            interfaces.Add(this);
+        }
+
+        /// <summary>
+        /// The stand-in's setting: the game services' auth is about to expire. As in the SDK, each
+        /// expiration notification added is answered on the next Tick.
+        /// </summary>
+        public static void ExpireAuth()
+        {
+            foreach (ConnectInterface connect in interfaces)
+            {
+                foreach (OnAuthExpirationCallback notification in connect.expirationNotifications.Values)
+                {
+                    connect.platform.Answer(() => notification(new AuthExpirationCallbackInfo()));
+                }
+            }
         }
 
         public void Login(LoginOptions options, object clientData, OnLoginCallback completionDelegate)
         {
+            Logins++;
             string accessToken = options.Credentials.Token;
             platform.Answer(() =>
             {

@@ -77,6 +77,18 @@ public class AchievementsTests : ServiceTest
     }
 
     [Fact]
+    public void Epic_signs_in_to_the_game_services_again_once_each_time_their_auth_expires()
+    {
+        BootWith(DrmMode.DrmType.EPIC);
+        ConnectInterface.ExpireAuth();
+        Engine.Seconds(0.5f);
+        ConnectInterface.ExpireAuth();
+        Engine.Seconds(0.5f);
+
+        Assert.Equal(3, ConnectInterface.Logins);
+    }
+
+    [Fact]
     public void Epic_sign_in_falls_back_to_the_exchange_code_then_the_portal_and_without_a_user_nothing_unlocks()
     {
         foreach (bool portalSignsIn in new[] { true, false })
