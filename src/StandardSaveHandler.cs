@@ -54,9 +54,8 @@ public class StandardSaveHandler : ISaveHandler
     private T Load<T>(string fileName)
     {
         BinaryFormatter formatter = new BinaryFormatter();
-        FileStream stream = new FileStream(Application.persistentDataPath + SavedataDirectory() + fileName, FileMode.Open);
+        using FileStream stream = new FileStream(Application.persistentDataPath + SavedataDirectory() + fileName, FileMode.Open);
         T data = (T)formatter.Deserialize(stream);
-        stream.Close();
         return data;
     }
 
@@ -64,9 +63,8 @@ public class StandardSaveHandler : ISaveHandler
     {
         BinaryFormatter formatter = new BinaryFormatter();
         Directory.CreateDirectory(Application.persistentDataPath + SavedataDirectory());
-        FileStream stream = new FileStream(Application.persistentDataPath + SavedataDirectory() + fileName, FileMode.Create);
+        using FileStream stream = new FileStream(Application.persistentDataPath + SavedataDirectory() + fileName, FileMode.Create);
         formatter.Serialize(stream, data);
-        stream.Close();
     }
 
     private bool Exists(string fileName)
