@@ -32,8 +32,8 @@ namespace Assets.Scripts.EventCollider
         {
             if (SceneTransitionIn.Instance)
             {
-                // Unsubscribed in OnDisable but subscribed only in Start, so after a disable and
-                // re-enable the mark no longer receives the event.
+                // Subscribed only here, so unsubscribed in OnDestroy, not OnDisable: after a disable
+                // and re-enable the mark still receives the event.
                 SceneTransitionIn.Instance.sceneTransitionInFinished += OnTransitionFinished;
             }
         }
@@ -52,11 +52,13 @@ namespace Assets.Scripts.EventCollider
         {
             if (collider.CompareTag("Player"))
             {
+                // A mark still waiting for the transition is dropped, since the player has left.
+                StopAllCoroutines();
                 HideAttentionMark();
             }
         }
 
-        private void OnDisable()
+        private void OnDestroy()
         {
             if (SceneTransitionIn.Instance)
             {
@@ -71,8 +73,7 @@ namespace Assets.Scripts.EventCollider
 
         private IEnumerator ShowAttentionMarkDelayed()
         {
-            // Entering before the transition ends queues the mark until then, even if the player
-            // has already left.
+            // Entering before the transition ends queues the mark until then; leaving stops it.
             yield return new WaitUntil(() => sceneTransitionFinished);
             ShowAttentionMark();
         }
