@@ -25,8 +25,8 @@ public class ShopSeller : MonoBehaviour
 
     void Start()
     {
-        // Greets when the scene fade-in ends; it is unsubscribed on disable so a destroyed seller
-        // is not called.
+        // Greets when the scene fade-in ends; subscribed only here, so it is unsubscribed on
+        // destroy, not on disable, and a destroyed seller is not called.
         if (Assets.Scripts.UI.SceneTransitionIn.Instance)
             Assets.Scripts.UI.SceneTransitionIn.Instance.sceneTransitionInFinished += OnTransitionFinished;
 
@@ -36,7 +36,7 @@ public class ShopSeller : MonoBehaviour
             OnTransitionFinished();
     }
 
-    private void OnDisable()
+    private void OnDestroy()
     {
         if (Assets.Scripts.UI.SceneTransitionIn.Instance)
             Assets.Scripts.UI.SceneTransitionIn.Instance.sceneTransitionInFinished -= OnTransitionFinished;
