@@ -14,9 +14,13 @@ public class VsyncToggle : UIToggle
 
     private void OnEnable()
     {
-        // Without ignoreNextChange, a change made here plays a sound and writes the same value
-        // back.
-        toggle.isOn = OptionsManager.Vsync;
+        // Assigns only on a real difference, silenced by ignoreNextChange, since an equal value
+        // fires no event and the flag would stay set.
+        if (toggle.isOn != OptionsManager.Vsync)
+        {
+            ignoreNextChange = true;
+            toggle.isOn = OptionsManager.Vsync;
+        }
     }
 
     protected override void ToggleValueChanged(bool toggleValue)
