@@ -47,7 +47,9 @@ public class KeyboardRemappingSelector : MonoBehaviour
 
     public void ButtonSelected()
     {
-        // The coroutine handle is kept so CancelRemapping can stop the blinking.
+        // The coroutine handle is kept so CancelRemapping can stop the blinking; a blink still
+        // running from an earlier click is stopped first.
+        CancelRemapping();
         blinkingCoroutine = StartCoroutine(BlinkingCoroutine());
         Singleton<KeyboardRemappingManager>.Instance.StartListening(associatedActions, this);
     }
