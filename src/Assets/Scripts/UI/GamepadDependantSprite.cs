@@ -62,6 +62,9 @@ namespace Assets.Scripts.UI {
         protected override void OnDestroy () {
             base.OnDestroy();
             GamepadTypeManager.Instance.gamepadChangedDelegate -= ChangeSprite;
+            if (KeyboardRemappingManager.Instance) {
+                KeyboardRemappingManager.Instance.keyboardKeyMappedDelegate -= RefreshSprite;
+            }
         }
 
         private void RefreshSprite () {
