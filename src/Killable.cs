@@ -97,7 +97,9 @@ public class Killable : MonoBehaviour
         {
             AudioManager.Instance.PlaySoundInPosition(soundSwap.Clip(), transform.position);
         }
-        // Destroy takes effect at the end of the frame, so the calls below still run.
+        // Destroy takes effect at the end of the frame, so the calls below still run; disabling
+        // keeps another hit in the same frame from exploding it again.
+        enabled = false;
         Destroy(gameObject);
         explosionParticles?.Spawn(transform.position);
         InventoryManager.Score += scoreWhenKilled;

@@ -70,6 +70,24 @@ public class KillableTests : LevelTest
     }
 
     [Fact]
+    public void A_punch_and_its_wave_landing_together_kill_an_enemy_once_and_a_chained_node_lets_Alex_walk_through()
+    {
+        InventoryManager.OverrideCurrentItems(new[] { ItemType.PowerBracelet });
+        GameObject node = null;
+        Level(() =>
+        {
+            Foe("Enemy", 0.9f, 0.5f);
+            node = Box(Obj("Node").At(-2, 0.5f), 0.6f, 0.6f).gameObject;
+            Add<KillableNode>(node, "previousNode", Obj("Previous Node"), "woundSounds", new AbstractSoundSwap[0], "deathSounds", new AbstractSoundSwap[0]);
+        });
+        Press(KeyboardKeyCode.Z);
+        Press(KeyboardKeyCode.X, 30);
+        Assert.Equal(100, InventoryManager.Score);
+        WalkTo(-3);
+        Assert.True(node && !GameController.Instance.DeadAlex);
+    }
+
+    [Fact]
     public void Dangers_destroy_only_enemies_that_opt_in_destroyers_and_the_screen_edge_clear_the_rest_and_harmless_ones_spare_Alex()
     {
         GameObject game = null, immune = null, shot = null;
