@@ -57,8 +57,15 @@ public class LinearPatrol : MonoBehaviour
 
     private void ChangeDirection()
     {
-        // Only the x component is negated, so a vertical patrol keeps its direction.
-        rb.velocity = new Vector2(-rb.velocity.x, rb.velocity.y);
+        // Only the component along the patrol's direction is negated.
+        if (Direction.Horizontal.Equals(direction))
+        {
+            rb.velocity = new Vector2(-rb.velocity.x, rb.velocity.y);
+        }
+        else
+        {
+            rb.velocity = new Vector2(rb.velocity.x, -rb.velocity.y);
+        }
         // The sprite is flipped when it moves against speed's sign, inverted if it started
         // flipped.
         if((defaultFlip && Mathf.Sign(rb.velocity.x) == Mathf.Sign(speed)) || 

@@ -15,12 +15,15 @@ public class PatrolTests : LevelTest
     [Fact]
     public void Patrols_fly_their_paths_and_turn_at_walls()
     {
-        GameObject linear = null, sine = null, custom = null, circle = null, bob = null, seaHorse = null, fish = null;
+        GameObject linear = null, vertical = null, sine = null, custom = null, circle = null, bob = null, seaHorse = null, fish = null;
         Level(() =>
         {
             foreach (int x in new[] { 0, 7 }) { Block(x, 4, "Wall"); Block(x, 2, "Wall"); }
             linear = Foe("Linear Patrol", 4, 4.5f);
             Add<LinearPatrol>(linear, "speed", 3f);
+            Block(-8, 3, "Ceiling");
+            vertical = Foe("Vertical Patrol", -7.5f, 1.5f);
+            Add<LinearPatrol>(vertical, "direction", LinearPatrol.Direction.Vertical, "speed", 3f);
             sine = Foe("Sine Patrol", 4, 2.5f);
             Add<SinePatrol>(sine, "speed", 2f, "loopFrequency", 2f, "amplitude", 1f);
             foreach (int x in new[] { -7, -1 }) Box(Obj("Boundary").At(x, 1.5f), 0.2f, 5).tag = "Boss Boundary";
@@ -37,7 +40,7 @@ public class PatrolTests : LevelTest
         });
 
         float[] min = { 9, 9, 9 }, max = { -9, -9, -9 };
-        float seaHorseTop = -9, fishTop = -9;
+        float seaHorseTop = -9, fishTop = -9, verticalLow = 9, verticalTop = -9;
         for (int i = 0; i < 300; i++)
         {
             Engine.Frame();
@@ -52,10 +55,12 @@ public class PatrolTests : LevelTest
             Assert.InRange(bob.transform.position.y, -3, -2);
             seaHorseTop = Mathf.Max(seaHorseTop, seaHorse.transform.position.y);
             fishTop = Mathf.Max(fishTop, fish.transform.position.y);
+            (verticalLow, verticalTop) = (Mathf.Min(verticalLow, vertical.transform.position.y), Mathf.Max(verticalTop, vertical.transform.position.y));
         }
         Assert.Equal(new[] { 1.3f, 1.3f, -6.6f }, min, (a, b) => Mathf.Abs(a - b) < 0.05f);
         Assert.Equal(new[] { 6.7f, 6.7f, -1.4f }, max, (a, b) => Mathf.Abs(a - b) < 0.05f);
         Assert.Equal(new[] { -2f, -1f }, new[] { seaHorseTop, fishTop }, (a, b) => Mathf.Abs(a - b) < 0.01f);
+        Assert.Equal(new[] { 0.3f, 2.7f }, new[] { verticalLow, verticalTop }, (a, b) => Mathf.Abs(a - b) < 0.07f);
         Assert.Equal(new Vector3(1, -3), seaHorse.transform.position);
         Assert.Equal((-3, Quaternion.Euler(0, 0, 90)), (fish.transform.position.y, fish.transform.rotation));
     }
