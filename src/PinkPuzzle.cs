@@ -1,5 +1,6 @@
 using Assets.Scripts.Model;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -91,7 +92,6 @@ public abstract class PinkPuzzle : MonoBehaviour
         bool isWrong = false;
         if (expectedSymbols != null)
         {
-            // A prefix matching only the alternative solution still counts as wrong here.
             for (int i = 0; i < PressedSymbols.Count && !isWrong; i++)
             {
                 isWrong = (PressedSymbols[i] != expectedSymbols[i]);
@@ -101,6 +101,7 @@ public abstract class PinkPuzzle : MonoBehaviour
         {
             isWrong = true;
         }
-        return isWrong;
+        // A prefix of the alternative solution is not wrong.
+        return isWrong && !(alternativeSolution != null && PressedSymbols.SequenceEqual(alternativeSolution.Take(PressedSymbols.Count)));
     }
 }

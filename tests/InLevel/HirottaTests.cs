@@ -95,6 +95,22 @@ public class HirottaTests : LevelTest
     }
 
     [Fact]
+    public void The_crown_puzzle_also_takes_its_other_solution_though_it_differs_at_the_first_symbol()
+    {
+        HirottaStoneUI.symbols = new[] { HirottaSymbol.Sun, HirottaSymbol.Moon, HirottaSymbol.Star };
+        Play("level_09", () =>
+        {
+            InLevel();
+            Floor(0, 18);
+            Crown(Obj("Death")).alternativeSolution = new[] { HirottaSymbol.Sea, HirottaSymbol.Moon, HirottaSymbol.Star };
+            Alex(2.5f);
+        });
+        PunchBlocks(HirottaSymbol.Sea, HirottaSymbol.Moon, HirottaSymbol.Star);
+        Assert.True(Shown("Crown"));
+        Assert.False(Shown("Death"));
+    }
+
+    [Fact]
     public void The_eagle_puzzle_keeps_a_right_first_symbol_takes_the_other_solution_and_the_eagle_stays_free()
     {
         GameObject letter = null;
