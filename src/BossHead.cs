@@ -68,7 +68,8 @@ public class BossHead : MonoBehaviour
         // hitFreezeTime.
         killable.enabled = false;
         yield return new WaitForSeconds(hitFreezeTime);
-        bossHeadMovement.enabled = true;
+        // Before the head reaches firstPosition, Relocate enables the movement when it gets there.
+        bossHeadMovement.enabled = relocated;
         killable.enabled = true;
     }
 

@@ -11,6 +11,6 @@ public class GrassBreaking : MonoBehaviour
         // nothing.
         if (collision.TryGetComponent(out AlexMovementController acMovementController) && acMovementController.HorizontalSpeed != 0
             && !InvisibilityMode.Invisible)
-            Instantiate(AKUtils.RandomFromArray(grassParticlesPrefabs), transform.position, default(Quaternion));
+            Instantiate(AKUtils.RandomFromArray(grassParticlesPrefabs), transform.position, Quaternion.identity);
     }
 }

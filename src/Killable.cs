@@ -109,10 +109,9 @@ public class Killable : MonoBehaviour
     private void Displace(Transform hitOrigin)
     {
         bool hitFromLeft = hitOrigin.position.x < transform.position.x;
-        // The two branches move in opposite directions for the same hit side: the rigidbody branch
-        // pushes away from the hit, while the transform branch pushes toward it.
+        // Both branches push away from the hit.
         if (rb != null) rb.MovePosition((Vector2)(transform.position + new Vector3(displacementDistance * (hitFromLeft? 1 : -1), 0)));
-        else transform.Translate(new Vector2(displacementDistance * (hitFromLeft? -1 : 1), 0));
+        else transform.Translate(new Vector2(displacementDistance * (hitFromLeft? 1 : -1), 0));
     }
 
 }
