@@ -97,7 +97,9 @@ public class Killable : MonoBehaviour
         {
             AudioManager.Instance.PlaySoundInPosition(soundSwap.Clip(), transform.position);
         }
-        // Destroy takes effect at the end of the frame, so the calls below still run.
+        // Destroy takes effect at the end of the frame, so the calls below still run; disabling
+        // keeps another hit in the same frame from exploding it again.
+        enabled = false;
         Destroy(gameObject);
         explosionParticles?.Spawn(transform.position);
         InventoryManager.Score += scoreWhenKilled;
@@ -107,10 +109,9 @@ public class Killable : MonoBehaviour
     private void Displace(Transform hitOrigin)
     {
         bool hitFromLeft = hitOrigin.position.x < transform.position.x;
-        // The two branches move in opposite directions for the same hit side: the rigidbody branch
-        // pushes away from the hit, while the transform branch pushes toward it.
+        // Both branches push away from the hit.
         if (rb != null) rb.MovePosition((Vector2)(transform.position + new Vector3(displacementDistance * (hitFromLeft? 1 : -1), 0)));
-        else transform.Translate(new Vector2(displacementDistance * (hitFromLeft? -1 : 1), 0));
+        else transform.Translate(new Vector2(displacementDistance * (hitFromLeft? 1 : -1), 0));
     }
 
 }
