@@ -143,7 +143,8 @@ public class AlexAircraftController : MonoBehaviour
     {
         canShoot = false;
         yield return new WaitForSeconds(shotCooldown);
-        canShoot = true;
+        // Control lost during the cooldown keeps shooting off for good.
+        canShoot = playerControl;
     }
 
     /// <summary>

@@ -62,4 +62,21 @@ public class AircraftTests : LevelTest
         Engine.Seconds(3);
         Assert.Equal(!shoot, AlexDead());
     }
+
+    [Fact]
+    public void Control_lost_while_a_shot_cools_down_does_not_come_back_to_the_fire_button()
+    {
+        Play("level_05", () =>
+        {
+            Build();
+            Add<Rigidbody2D>(Box(Camera.main.gameObject, 1, 1).gameObject, "isKinematic", true);
+            Box(Obj("Stop").At(8, 3), 1, 1).gameObject.AddComponent<CameraDirectionChanger>();
+        });
+        Engine.Seconds(0.6f);
+        Press(KeyboardKeyCode.X);
+        Engine.Seconds(1.5f);
+        Assert.Null(AKUtils.Alex().transform.parent);
+        Press(KeyboardKeyCode.X);
+        Assert.Empty(Object.FindObjectsOfType<PunchWave>());
+    }
 }
