@@ -168,9 +168,11 @@ public class AlexCinematicMovement : MonoBehaviour
         animator.SetBool("squash", false);
         animator.SetBool("stretch", false);
         animator.SetTrigger("resetSquashAndStretch");
-        // Walking assumes the walking controller exists; used with the swim or flight hero this
-        // call has no object to act on.
-        AKUtils.AlexMovementController().ResetJump();
+        // The swimming or flying hero has no walking controller, so no jump to reset.
+        if (AKUtils.AlexMovementController())
+        {
+            AKUtils.AlexMovementController().ResetJump();
+        }
     }
 
     private void JumpAnimation()

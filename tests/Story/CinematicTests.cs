@@ -60,4 +60,26 @@ public class CinematicTests : LevelTest
         Assert.Equal("level_01", Engine.SceneName);
         Assert.False(CurtainPlays);
     }
+
+    [Fact]
+    public void A_scripted_walk_takes_the_swimming_Alex_to_its_end_where_the_dialogue_starts()
+    {
+        Play("level_01_classic", () =>
+        {
+            ClassicManagers();
+            LevelMusic();
+            Floor(0, 4);
+            GameObject swimmer = Swimmer(Walker());
+            Add<AlexCinematicMovement>(swimmer.transform.GetChild(0).gameObject, "speed", 4f);
+            Water(4, 12, swimmer);
+            GameObject nurari = Box(Obj("Nurari").At(9, -2), 1, 4).gameObject;
+            Add<DialogueClassic>(nurari, "dialogueTrigger", DialogueTrigger.Pasive).lines = new[] { "Hello" };
+            Add<NurariClassic>(nurari, "alexTarget", Obj("Target").At(10, -1).transform);
+            Alex(2.5f);
+        });
+        Drive(300, () => !PauseManager.Instance.PauseMenuAvailable, KeyboardKeyCode.RightArrow);
+        Engine.Seconds(2);
+        Assert.Equal(new Vector3(10, -1), AlexPosition);
+        Assert.Equal("Hello", ClassicBoxText.text);
+    }
 }
