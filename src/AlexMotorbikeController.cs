@@ -162,6 +162,8 @@ public class AlexMotorbikeController : MonoBehaviour
         else
         {
             animator.SetBool("onFloor", false);
+            // A press in the air is dropped, so it does not jump on landing.
+            jumpIsPressed = false;
             // Holding jump keeps rising at jump speed until the height cap, a head hit or release;
             // after that, falling stays true until landing.
             if (jumpBeingPressed && rb.position.y < currentJumpStartHeight + currentJumpMaxHeight && !falling && !headCollider.IsTouchingLayers(floorLayers))

@@ -46,6 +46,20 @@ public class MotorbikeTests : LevelTest
     }
 
     [Fact]
+    public void A_jump_pressed_in_the_air_is_not_kept_for_the_landing()
+    {
+        Play("level_01", Build);
+        WalkTo(4.2f);
+        Press(KeyboardKeyCode.Z);
+        Engine.Seconds(1.5f);
+        Drive(10, null, KeyboardKeyCode.Space);
+        Engine.Frame(5);
+        Press(KeyboardKeyCode.Space);
+        Drive(120, () => AlexPosition.y < 0.8f);
+        Assert.Equal(0.75f, Drive(30, null).top, 2);
+    }
+
+    [Fact]
     public void The_motorbike_bumper_breaks_blocks_and_the_motorbike_runs_enemies_over()
     {
         Killable enemy = null;
