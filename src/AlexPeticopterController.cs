@@ -139,7 +139,6 @@ public class AlexPeticopterController : MonoBehaviour
         // Only one projectile may exist; direction follows the current facing.
         if (fireIsPressed && !projectileInstance & !PauseManager.Instance.Paused)
         {
-            fireIsPressed = false;
             projectileInstance = Instantiate(projectilePrefab, projectileSpawn.position, new Quaternion());
             if (transform.localScale.x > 0)
             {
@@ -152,6 +151,8 @@ public class AlexPeticopterController : MonoBehaviour
 
             AchievementsManager.Instance?.DisablePacifistAchievement();
         }
+        // A press that cannot shoot now is dropped, not kept for later.
+        fireIsPressed = false;
     }
 
     public void Explode()

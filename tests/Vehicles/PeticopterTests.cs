@@ -7,7 +7,7 @@ using static Kit;
 public class PeticopterTests : LevelTest
 {
     [Fact]
-    public void The_peticopter_item_starts_a_flight_lifted_by_jump_that_shoots_and_explodes_on_an_enemy_into_the_walking_Alex()
+    public void The_peticopter_item_starts_a_flight_lifted_by_jump_that_shoots_one_shot_at_a_time_and_explodes_on_an_enemy_into_the_walking_Alex()
     {
         Killable target = null;
         Play("level_01", () =>
@@ -25,8 +25,10 @@ public class PeticopterTests : LevelTest
         Assert.True(AKUtils.AlexPeticopterController());
         Assert.Equal("peticopterMusic", MusicPlaying);
 
+        Press(KeyboardKeyCode.X, 10);
         Press(KeyboardKeyCode.X, 60);
         Assert.False(target);
+        Assert.Empty(Object.FindObjectsOfType<PunchWave>());
         for (int i = 0; i < 6; i++) Press(KeyboardKeyCode.Space, 10);
         Assert.True(AlexPosition.y > 2);
 
