@@ -109,12 +109,13 @@ public class CameraController : MonoBehaviour
         {
             if (reversed)
             {
-                value = Mathf.Max(AKUtils.Alex().transform.position.y, transform.position.y);
+                value = Mathf.Min(AKUtils.Alex().transform.position.y, transform.position.y);
             }
             else
             {
-                // Not reversed, the camera only follows the hero downward.
-                value = Mathf.Min(AKUtils.Alex().transform.position.y, transform.position.y);
+                // Not reversed, the camera only follows the hero upward, as the relocation and
+                // override checks expect.
+                value = Mathf.Max(AKUtils.Alex().transform.position.y, transform.position.y);
             }
         }
         else

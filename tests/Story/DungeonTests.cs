@@ -142,6 +142,21 @@ public class DungeonTests : LevelTest
     }
 
     [Fact]
+    public void A_camera_turned_to_follow_Alex_vertically_rises_with_his_jump()
+    {
+        Play("level_01", () =>
+        {
+            Managers();
+            Floor(0, 8);
+            Camera.main.gameObject.AddComponent<CameraController>().gameObject.AddComponent<CameraMover>();
+            Add<CameraDirectionChanger>(Box(Obj("Turn").At(2.5f, 1), 1, 2).gameObject, "alexInsteadOfCamera", true, "verticalMovement", true);
+            Alex(2.5f);
+        });
+        Drive(30, null, KeyboardKeyCode.Space);
+        Assert.InRange(CameraPosition.y, 2, 3);
+    }
+
+    [Fact]
     public void Staying_at_the_secret_door_takes_the_swimming_Alex_and_the_camera_down_to_the_secret_level_and_leaving_early_does_not()
     {
         Play("level_05", () =>
