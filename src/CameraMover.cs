@@ -46,10 +46,11 @@ public class CameraMover : MonoBehaviour
                 cameraController.enabled = true;
                 if (callback != null)
                 {
-                    callback.Invoke();
-                    // Cleared after the call, so a callback that starts a move with its own
-                    // callback will have that new callback wiped.
+                    // Cleared before the call, so a callback that starts a move with its own
+                    // callback keeps that new callback.
+                    Action arrived = callback;
                     callback = null;
+                    arrived.Invoke();
                 }
             }
             else
