@@ -11,7 +11,9 @@ public class ThrowableCapsuleB : ThrowableItem {
     }
 
     protected override void UseThrowable() {
-        StartCoroutine(ShieldCoroutine());
+        // Run by the game controller, so the shield still ends when the capsule is destroyed on
+        // leaving view.
+        GameController.Instance.StartCoroutine(ShieldCoroutine());
     }
 
     /// <summary>

@@ -68,6 +68,19 @@ public class HudItemsTests : LevelTest
     }
 
     [Fact]
+    public void The_second_capsule_thrown_out_of_view_still_takes_its_shield_away()
+    {
+        InventoryManager.OverrideCurrentItems(new[] { ItemType.MagicCapsuleB });
+        Play("level_01", () => { InLevel(); Floor(0, 3); Alex(3.2f); });
+        Press(KeyboardKeyCode.Z);
+        Engine.Seconds(2);
+        Assert.True(GameObject.Find("Shield(Clone)"));
+        Engine.Seconds(2);
+        Assert.Null(GameObject.Find("Shield(Clone)"));
+        Assert.True(AKUtils.AlexPunchController().enabled);
+    }
+
+    [Fact]
     public void In_retro_mode_the_powder_makes_alex_flash_in_the_target_colour_where_his_art_has_the_source_colour()
     {
         InventoryManager.OverrideCurrentItems(new[] { ItemType.TeleportPowder });

@@ -62,6 +62,7 @@ public abstract partial class LevelTest
         foreach (var (type, thrown) in new[] { (ItemType.MagicCapsuleA, thrownA), (ItemType.MagicCapsuleB, thrownB) })
         {
             Box(thrown, 0.4f, 0.4f, false);
+            thrown.AddComponent<SpriteRenderer>();
             BuyableItem capsule = Item(type, 40, typeof(MagicCapsule));
             Engine.Set(capsule.GetComponent<MagicCapsule>(), "throwableMagicCapsule", thrown);
             yield return capsule;
