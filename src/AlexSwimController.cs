@@ -100,9 +100,9 @@ public class AlexSwimController : MonoBehaviour, IChildOnTriggerEnter2D, IChildO
         {
             ySpeed = Rigidbody2D.velocity.y + verticalSwimmingAcceleration * Time.fixedDeltaTime;
 
-            // The cap tests the current velocity, not the new one, so one step may overshoot
-            // before it is clamped. Upward limit is swim plus floating speed, e.g. 3 + 1 = 4.
-            if (Rigidbody2D.velocity.y > maxVerticalSwimmingSpeed + maxFloatingSpeed)
+            // The cap tests the new velocity, so no step overshoots it. Upward limit is swim plus
+            // floating speed, e.g. 3 + 1 = 4.
+            if (ySpeed > maxVerticalSwimmingSpeed + maxFloatingSpeed)
             {
                 ySpeed = maxVerticalSwimmingSpeed + maxFloatingSpeed;
             }
@@ -111,7 +111,7 @@ public class AlexSwimController : MonoBehaviour, IChildOnTriggerEnter2D, IChildO
         {
             ySpeed = Rigidbody2D.velocity.y - verticalSwimmingAcceleration * Time.fixedDeltaTime;
 
-            if (Rigidbody2D.velocity.y < -maxVerticalSwimmingSpeed)
+            if (ySpeed < -maxVerticalSwimmingSpeed)
             {
                 ySpeed = -maxVerticalSwimmingSpeed;
             }
@@ -166,12 +166,12 @@ public class AlexSwimController : MonoBehaviour, IChildOnTriggerEnter2D, IChildO
             }
         }
 
-        // Also tests the previous velocity, so the limit holds from the following step.
-        if (Rigidbody2D.velocity.x > maxHorizontalSwimmingSpeed)
+        // Like the vertical cap, it tests the new velocity, so the limit holds from this step.
+        if (xSpeed > maxHorizontalSwimmingSpeed)
         {
             xSpeed = maxHorizontalSwimmingSpeed;
         }
-        else if (Rigidbody2D.velocity.x < -maxHorizontalSwimmingSpeed)
+        else if (xSpeed < -maxHorizontalSwimmingSpeed)
         {
             xSpeed = -maxHorizontalSwimmingSpeed;
         }
