@@ -50,7 +50,7 @@ public class CinematicSkipper : MonoBehaviour
         {
             if (player.GetButton("UI Cancel"))
             {
-                alpha = Mathf.Clamp01(alpha + Time.deltaTime);
+                alpha = Mathf.Clamp01(alpha + Time.deltaTime / skipTime);
                 skipIcon.fillAmount = 1f - alpha;
                 skipButtonIcon.fillAmount = 1f - alpha;
 

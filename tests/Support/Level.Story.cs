@@ -72,12 +72,12 @@ public abstract partial class LevelTest
 
     protected static TextMeshPro ClassicBoxText => Find<TextMeshPro>("Classic Text");
 
-    /// <summary>The skip icon of a cinematic: holding "UI Cancel" loads the scene it preloaded.</summary>
+    /// <summary>The skip icon of a cinematic: holding "UI Cancel" for a second loads the scene it preloaded.</summary>
     protected static void Skipper(string scene)
     {
         GameObject skip = Obj("Skip");
         Add<CinematicSkipper>(skip, "skipIcon", Obj("Skip Icon", skip).AddComponent<Image>(),
-            "skipButtonIcon", Obj("Skip Button", skip).AddComponent<Image>(), "sceneToLoad", scene);
+            "skipButtonIcon", Obj("Skip Button", skip).AddComponent<Image>(), "sceneToLoad", scene, "skipTime", 1f);
     }
 
     /// <summary>Holds the key for the given seconds, then lets go.</summary>
