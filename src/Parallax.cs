@@ -29,8 +29,8 @@ public class Parallax : MonoBehaviour
         cameraStartingPosition = cam.transform.position;
 
         startingPosition = transform.position;
-        // Taken after cameraStartingPosition from the same camera, so offset is always zero here.
-        offset = cam.transform.position;
+        // The layer's start position relative to the camera's, added when cameraOffset is set.
+        offset = transform.position;
         offset -= cameraStartingPosition;
     }
 
