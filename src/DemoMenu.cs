@@ -66,7 +66,7 @@ public class DemoMenu : AbstractMainMenu
     {
         // Options open only once Start has shown the menu: hiding this object earlier would stop
         // Start before the music, logo, buttons and selection are set up.
-        if (GetComponent<FirstElementSelector>().enabled && player.GetButtonDown("UI Extra Settings"))
+        if (player.GetButtonDown("UI Extra Settings") && GetComponent<FirstElementSelector>().enabled)
         {
             ShowOptions();
         }
