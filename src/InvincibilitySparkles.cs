@@ -71,17 +71,17 @@ public class InvincibilitySparkles : MonoBehaviour
 
     private IEnumerator ChangeMaxParticlesOverTime(float time)
     {
-        float t = 0;
-        while (t < time)
+        float elapsed = 0;
+        while (elapsed < time)
         {
             foreach (ParticlesAndLimits particlesLimits in particles)
             {
                 var main = particlesLimits.particles.main;
                 // Linear step down, e.g. 50 to 5 over 2 s gives about 28 at 1 s.
                 main.maxParticles = Mathf.RoundToInt(Mathf.Lerp(particlesLimits.maxParticlesAtStart, 
-                    particlesLimits.maxParticlesAtEnd, t / time));
+                    particlesLimits.maxParticlesAtEnd, elapsed / time));
             }
-            t += Time.deltaTime;
+            elapsed += Time.deltaTime;
             yield return null;
         }
         foreach (ParticlesAndLimits particlesLimits in particles)
