@@ -15,10 +15,10 @@ public class PeticopterInstructions : MonoBehaviour
 
     IEnumerator Start()
     {
-        float t = Time.time;
+        float startTime = Time.time;
         // The time is checked only once per full pulse, so the loop can run past showingTime by up
         // to one cycle.
-        while( Time.time < t + showingTime)
+        while( Time.time < startTime + showingTime)
         {
             transform.localScale = new Vector3(pressedScale, pressedScale);
             // Each half cycle takes 0.5 / animationFrequency seconds; at frequency 2 a full pulse
