@@ -192,9 +192,9 @@ public class AlexSwimController : MonoBehaviour, IChildOnTriggerEnter2D, IChildO
 
     public void OnChildTriggerEnter2D(ChildCollider child, Collider2D collider)
     {
-        if (collider.TryGetComponent<WaterToLadder>(out var component))
+        if (collider.TryGetComponent<WaterToLadder>(out var waterToLadder))
         {
-            alexLadderPosition = component.AlexPosition();
+            alexLadderPosition = waterToLadder.AlexPosition();
         }
     }
 
