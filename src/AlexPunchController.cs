@@ -164,8 +164,8 @@ public class AlexPunchController : MonoBehaviour
                 ICollisionHandler[] handlers = hit.GetComponents<ICollisionHandler>();
                 if (handlers != null)
                 {
-                    foreach (ICollisionHandler h in handlers)
-                        h.HandleCollision(collider);
+                    foreach (ICollisionHandler handler in handlers)
+                        handler.HandleCollision(collider);
                 }
             }
         }
