@@ -160,9 +160,9 @@ public class AlexFlashingColor : AbstractSwap
 
     private bool CurrentSpriteTextureIsCorrect()
     {
-        return spritesDictionary.TryGetValue(spriteRenderer.sprite, out var auxColorDictionary)
-            && auxColorDictionary.TryGetValue(CurrentColor(), out var auxSprite)
-            && auxSprite == spriteRenderer.sprite;
+        return spritesDictionary.TryGetValue(spriteRenderer.sprite, out var colorSprites)
+            && colorSprites.TryGetValue(CurrentColor(), out var coloredSprite)
+            && coloredSprite == spriteRenderer.sprite;
     }
 
     private IEnumerator ChangeColorCoroutine()
