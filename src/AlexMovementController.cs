@@ -308,7 +308,7 @@ public class AlexMovementController : MonoBehaviour
     /// <returns></returns>
     bool PlayerCanStandUp()
     {
-        bool lastCollider = colliderCrouching;
+        bool lastColliderCrouching = colliderCrouching;
 
         bool standing = true;
 
@@ -327,7 +327,7 @@ public class AlexMovementController : MonoBehaviour
             standing = false;
         }
 
-        ChangeColliderShape(lastCollider);
+        ChangeColliderShape(lastColliderCrouching);
 
         return standing;
     }
