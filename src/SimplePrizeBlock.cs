@@ -10,9 +10,9 @@ public class SimplePrizeBlock : MonoBehaviour, IBlockAction
 
     public void OnBlockUsed()
     {
-        if (prizePrefab.TryGetComponent(out BuyableItem itemType) &&
-        (!Singleton<InventoryManager>.Instance.Collectibles().Contains(itemType.itemType) ||
-        !Singleton<InventoryManager>.Instance.HasItem(itemType.itemType)))
+        if (prizePrefab.TryGetComponent(out BuyableItem prizeItem) &&
+        (!Singleton<InventoryManager>.Instance.Collectibles().Contains(prizeItem.itemType) ||
+        !Singleton<InventoryManager>.Instance.HasItem(prizeItem.itemType)))
         {
             GameObject prize = Instantiate(prizePrefab, transform.position, new Quaternion());
             if (prize.TryGetComponent(out BuyableItem item))
