@@ -167,9 +167,7 @@ public class Thrower : MonoBehaviour
         {
             AKUtils.PlaySoundIfNotNull(audioSource, throwSound);
 
-            Vector3 position = ProjectileSpawn();
-            Quaternion rotation = Quaternion.identity;
-            GameObject projectile = Instantiate(projectilePrefab, position, rotation);
+            GameObject projectile = Instantiate(projectilePrefab, ProjectileSpawn(), Quaternion.identity);
             if (projectile.TryGetComponent(out Rigidbody2D rigidbody))
             {
                 // Projectiles without a Rigidbody2D are spawned but left still.
