@@ -134,9 +134,7 @@ public class Ox : MonoBehaviour {
 		// 4, the step is 2, so Ox accelerates at 2, 4, 6 and 8 as life drops from 4 to 1.
 		float accelerationDelta = (maxAcceleration - minAcceleration) / (initialLife - 1);
 		float lifeReached = initialLife - killable.life;
-		float acceleration = minAcceleration + accelerationDelta * lifeReached;
-
-		return acceleration;
+		return minAcceleration + accelerationDelta * lifeReached;
 	}
 
 	public void Run() {
