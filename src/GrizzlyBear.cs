@@ -186,8 +186,8 @@ public class GrizzlyBear : MonoBehaviour
     private void Pushback()
     {
         // Shifts the bear away from the hero by pushback units, ignoring physics.
-        float direction = AKUtils.Alex().transform.position.x < transform.position.x ? pushback : -pushback;
-        transform.Translate(direction, 0, 0);
+        float displacement = AKUtils.Alex().transform.position.x < transform.position.x ? pushback : -pushback;
+        transform.Translate(displacement, 0, 0);
         lastLifeCheck--;
     }
 }
