@@ -64,11 +64,11 @@ public class DungeonRoom : MonoBehaviour {
             useTriggers = true
         };
         collider.OverlapCollider(filter, colliders);
-        foreach (var obj in colliders) {
-            if (obj != null && IsResetable(obj.gameObject)) {
+        foreach (var hit in colliders) {
+            if (hit != null && IsResetable(hit.gameObject)) {
                 // The clone is parented like its source, so it respawns under the same transform.
-                clones[obj.gameObject] = Instantiate(obj.gameObject, obj.gameObject.transform.parent);
-                clones[obj.gameObject].SetActive(false);
+                clones[hit.gameObject] = Instantiate(hit.gameObject, hit.gameObject.transform.parent);
+                clones[hit.gameObject].SetActive(false);
             }
         }
     }
