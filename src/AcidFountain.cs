@@ -166,7 +166,7 @@ public class AcidFountain : MonoBehaviour
         // exactly one.
         currentPieces += displacement;
 
-        if (playSound && audioSource && fallSfx && audioSource && fallSfx && fallSfx.Clip())
+        if (playSound && audioSource && fallSfx && fallSfx.Clip())
         {
             // Restarts the clip so rapid pieces each play the fall sound from the start.
             audioSource.Stop();
