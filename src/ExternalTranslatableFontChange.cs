@@ -12,17 +12,17 @@ public class ExternalTranslatableFontChange : MonoBehaviour, ISelectHandler, IDe
 
     public void OnSelect(BaseEventData eventData)
     {
-        foreach (var e in externalSelectables)
+        foreach (var selectable in externalSelectables)
         {
-            e.OnSelect(eventData);
+            selectable.OnSelect(eventData);
         }
     }
 
     public void OnDeselect(BaseEventData eventData)
     {
-        foreach (var e in externalSelectables)
+        foreach (var selectable in externalSelectables)
         {
-            e.OnDeselect(eventData);
+            selectable.OnDeselect(eventData);
         }
     }
 }
