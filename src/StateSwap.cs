@@ -59,20 +59,20 @@ public class StateSwap : AbstractSwap
     {
         // Ignores null game objects
 
-        foreach (GameObject obj in gameObjects)
+        foreach (GameObject swappedObject in gameObjects)
         {
-            if (obj != null)
+            if (swappedObject != null)
             {
                 // If its a tilemap, switch its renderer instead
-                if (obj.GetComponent<TilemapCollider2D>())
+                if (swappedObject.GetComponent<TilemapCollider2D>())
                 {
-                    obj.GetComponent<TilemapRenderer>().enabled = state;
+                    swappedObject.GetComponent<TilemapRenderer>().enabled = state;
                 }
 
                 // Regular state swap
                 else
                 {
-                    obj.SetActive(state);
+                    swappedObject.SetActive(state);
                 }
             }
         }
