@@ -125,11 +125,11 @@ public class MellatroClassic : MonoBehaviour
         {
             AKUtils.AlexCinematicMovement().MoveToPosition(alexPosition.position, CinematicMovementType.Walk, StartDialogue, HorizontalDirection.Right, CinematicMovementType.Idle);
             // Handles the push to enable Alex to walk beyond the blinking margin
-            foreach (var alexCollider in GetComponents<Collider2D>())
+            foreach (var ownCollider in GetComponents<Collider2D>())
             {
                 // Removes every collider on this object, not just one, so the encounter cannot be
                 // triggered again.
-                Destroy(alexCollider);
+                Destroy(ownCollider);
             }
             AKUtils.DestroyEnemiesExcepting(bossFight);
         }
