@@ -77,9 +77,9 @@ public class LevelSelectorMenu : MonoBehaviour
     {
         if (circularMenu)
         {
-            foreach (var belt in levelButtons)
+            foreach (var levelButton in levelButtons)
             {
-                belt.transform.SetParent(transform);
+                levelButton.transform.SetParent(transform);
             }
 
             pivot.Translate(menuRadius, 0, 0);
