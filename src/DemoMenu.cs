@@ -88,8 +88,8 @@ public class DemoMenu : AbstractMainMenu
         if (Application.platform != RuntimePlatform.Switch)
             exitLabel.SetActive(true);
 
-        foreach (var b in levelButtons)
-            b.SetSelectable();
+        foreach (var levelButton in levelButtons)
+            levelButton.SetSelectable();
     }
 
     public void ShowOptions()
@@ -105,9 +105,9 @@ public class DemoMenu : AbstractMainMenu
 
     IEnumerator ShowDemoButtons()
     {
-        foreach (var b in levelButtons)
+        foreach (var levelButton in levelButtons)
         {
-            b.Appear();
+            levelButton.Appear();
             // With timeBetweenButtons at 0.3 and four buttons, the last one appears 0.9 s after
             // the first.
             yield return new WaitForSeconds(timeBetweenButtons);
