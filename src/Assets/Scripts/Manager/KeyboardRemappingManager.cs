@@ -72,32 +72,32 @@ namespace Assets.Scripts.Manager
             // Actions that have no entry in actionNames are silently skipped.
             List<ActionName> actionNames = this.actionNames.FindAll(x => actions.Contains(x.action));
             List<InputAction> actionsToRemap = new List<InputAction>(actionNames.Count);
-            foreach (ActionName n in actionNames)
+            foreach (ActionName actionName in actionNames)
             {
                 // ActionNameToAction returns null for an unknown name, and StartListeningDelayed
                 // would then throw when it reads id.
-                actionsToRemap.Add(ActionNameToAction(n.name));
+                actionsToRemap.Add(ActionNameToAction(actionName.name));
             }
             selector = keyboardRemappingSelector;
             StartCoroutine(StartListeningDelayed(actionsToRemap));
         }
 
-        private IEnumerator StartListeningDelayed(List<InputAction> inputAction)
+        private IEnumerator StartListeningDelayed(List<InputAction> actionsToRemap)
         {
-            CreateInputMappers(inputAction.Count);
+            CreateInputMappers(actionsToRemap.Count);
             SetUINavigationState(false);
             // The 0.1 s real-time wait keeps the key press that opened the remap from being
             // captured as the new binding. Real time is used so the wait still works while the
             // game is paused.
             yield return new WaitForSecondsRealtime(0.1f);
-            for (int i = 0; i < inputAction.Count; ++i)
+            for (int i = 0; i < actionsToRemap.Count; ++i)
             {
                 inputMappers[i].Start(new InputMapper.Context()
                 {
-                    actionId = inputAction[i].id,
+                    actionId = actionsToRemap[i].id,
                     controllerMap = keyboardMap,
                     actionRange = AxisRange.Full,
-                    actionElementMapToReplace = keyboardMap.ElementMapsWithAction(inputAction[i].id).First()
+                    actionElementMapToReplace = keyboardMap.ElementMapsWithAction(actionsToRemap[i].id).First()
                 }
                 );
             }
@@ -125,11 +125,11 @@ namespace Assets.Scripts.Manager
         {
             InputAction action = null;
             // Without a break, the last action with a matching name wins.
-            foreach (InputAction a in Rewired.ReInput.mapping.Actions)
+            foreach (InputAction inputAction in Rewired.ReInput.mapping.Actions)
             {
-                if (a.name == actionName)
+                if (inputAction.name == actionName)
                 {
-                    action = a;
+                    action = inputAction;
                 }    
             }
             return action;
