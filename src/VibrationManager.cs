@@ -34,12 +34,12 @@ public class VibrationManager : Singleton<VibrationManager>
             {
                 // Stopping covers every joystick, so a controller that is no longer the last
                 // active one does not keep vibrating.
-                foreach (var item in player.controllers.Joysticks)
+                foreach (var joystick in player.controllers.Joysticks)
                 {
-                    if (item.supportsVibration)
+                    if (joystick.supportsVibration)
                     {
-                        for (int i = 0; i < item.vibrationMotorCount; i++)
-                            item.SetVibration(i, 0);
+                        for (int i = 0; i < joystick.vibrationMotorCount; i++)
+                            joystick.SetVibration(i, 0);
                     }
                 }
             }
