@@ -36,21 +36,21 @@ public class InfiniteLivesToggle : PopupToggle
     private void SetTransparent()
     {
         // Alpha is set on each element separately; the other colour channels stay as they are.
-        Color onOffCompendioTextColor = onOffText.color;
-        onOffCompendioTextColor.a = transparency;
-        onOffText.color = onOffCompendioTextColor;
+        Color color = onOffText.color;
+        color.a = transparency;
+        onOffText.color = color;
 
-        onOffCompendioTextColor = infiniteLivesText.color;
-        onOffCompendioTextColor.a = transparency;
-        infiniteLivesText.color = onOffCompendioTextColor;
+        color = infiniteLivesText.color;
+        color.a = transparency;
+        infiniteLivesText.color = color;
 
-        onOffCompendioTextColor = toggleBackground.color;
-        onOffCompendioTextColor.a = transparency;
-        toggleBackground.color = onOffCompendioTextColor;
+        color = toggleBackground.color;
+        color.a = transparency;
+        toggleBackground.color = color;
 
-        onOffCompendioTextColor = toggleCheckMark.color;
-        onOffCompendioTextColor.a = transparency;
-        toggleCheckMark.color = onOffCompendioTextColor;
+        color = toggleCheckMark.color;
+        color.a = transparency;
+        toggleCheckMark.color = color;
     }
 
     public override void PopupAccepted()
