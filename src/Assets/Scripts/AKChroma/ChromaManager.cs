@@ -154,30 +154,30 @@ namespace Assets.Scripts.AKChroma
         /// </summary>
         private int[] CreateColorsArray(ChromaAnimationAPI.Device device)
         {
-            int[] array = null;
+            int[] colors = null;
             switch (device)
             {
                 case ChromaAnimationAPI.Device.ChromaLink:
-                    array = new int[ChromaAnimationAPI.GetMaxLeds(ChromaAnimationAPI.Device1D.ChromaLink)];
+                    colors = new int[ChromaAnimationAPI.GetMaxLeds(ChromaAnimationAPI.Device1D.ChromaLink)];
                     break;
                 case ChromaAnimationAPI.Device.Headset:
-                    array = new int[ChromaAnimationAPI.GetMaxLeds(ChromaAnimationAPI.Device1D.Headset)];
+                    colors = new int[ChromaAnimationAPI.GetMaxLeds(ChromaAnimationAPI.Device1D.Headset)];
                     break;
                 case ChromaAnimationAPI.Device.Mousepad:
-                    array = new int[ChromaAnimationAPI.GetMaxLeds(ChromaAnimationAPI.Device1D.Mousepad)];
+                    colors = new int[ChromaAnimationAPI.GetMaxLeds(ChromaAnimationAPI.Device1D.Mousepad)];
                     break;
                 case ChromaAnimationAPI.Device.Keyboard:
-                    array = new int[ChromaAnimationAPI.GetMaxColumn(ChromaAnimationAPI.Device2D.Keyboard) * ChromaAnimationAPI.GetMaxRow(ChromaAnimationAPI.Device2D.Keyboard)];
+                    colors = new int[ChromaAnimationAPI.GetMaxColumn(ChromaAnimationAPI.Device2D.Keyboard) * ChromaAnimationAPI.GetMaxRow(ChromaAnimationAPI.Device2D.Keyboard)];
                     break;
                 case ChromaAnimationAPI.Device.Keypad:
-                    array = new int[ChromaAnimationAPI.GetMaxColumn(ChromaAnimationAPI.Device2D.Keypad) * ChromaAnimationAPI.GetMaxRow(ChromaAnimationAPI.Device2D.Keypad)];
+                    colors = new int[ChromaAnimationAPI.GetMaxColumn(ChromaAnimationAPI.Device2D.Keypad) * ChromaAnimationAPI.GetMaxRow(ChromaAnimationAPI.Device2D.Keypad)];
                     break;
                 case ChromaAnimationAPI.Device.Mouse:
-                    array = new int[ChromaAnimationAPI.GetMaxColumn(ChromaAnimationAPI.Device2D.Mouse) * ChromaAnimationAPI.GetMaxRow(ChromaAnimationAPI.Device2D.Mouse)];
+                    colors = new int[ChromaAnimationAPI.GetMaxColumn(ChromaAnimationAPI.Device2D.Mouse) * ChromaAnimationAPI.GetMaxRow(ChromaAnimationAPI.Device2D.Mouse)];
                     break;
             }
 
-            return array;
+            return colors;
         }
 
         /// <summary>
