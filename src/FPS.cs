@@ -42,7 +42,7 @@ public class FPS : MonoBehaviour
         // longer than updateInterval.
         if (timeleft <= 0.0)
         {
-            text.text = "Scene: " + SceneManager.GetActiveScene().name + "\nFPS: " + (accum / (float)frames).ToString("f2");
+            text.text = "Scene: " + SceneManager.GetActiveScene().name + "\nFPS: " + (accum / frames).ToString("f2");
             timeleft = updateInterval;
             accum = 0f;
             frames = 0f;
