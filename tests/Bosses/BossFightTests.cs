@@ -2,15 +2,12 @@ using System.Linq;
 using Assets.Scripts.Model;
 using Headless;
 using Rewired;
-using TMPro;
 using UnityEngine;
 using Xunit;
 using static Kit;
 
 public class BossFightTests : LevelTest
 {
-    private static string Said => Find<TextMeshPro>("Dialogue Text").text;
-
     /// <summary>A boss that charges along the floor: a body (rigidbody and solid box) that kills on contact.</summary>
     private static GameObject Charger(string name, float x, int life)
     {

@@ -1,6 +1,5 @@
 using Headless;
 using Rewired;
-using TMPro;
 using UnityEngine;
 using Xunit;
 using static Kit;
@@ -42,8 +41,6 @@ public class BossRushTests : LevelTest
                 "timeBetweenBattles", 2f, "timeForCurtainToGetDown", 0.5f, "alexPosition", Obj("Alex Place").At(6, 0.75f).transform);
         });
     }
-
-    private static string Said => Find<TextMeshPro>("Dialogue Text").text;
 
     [Fact]
     public void The_boss_rush_plays_its_fights_in_a_row_on_one_life_with_curtain_and_applause_between_then_its_victory_goes_to_the_menu()

@@ -52,8 +52,6 @@ public class ShopTests : LevelTest
         return door;
     }
 
-    private static string Said => Find<TextMeshPro>("Dialogue Text").text;
-
     /// <summary>Jumps from under the item slot at x and confirms what the seller says.</summary>
     private static string JumpAt(float x)
     {
