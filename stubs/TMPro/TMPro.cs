@@ -38,7 +38,7 @@ namespace TMPro
             get
             {
                 int longest = 0;
-                foreach (string line in Lines) longest = Mathf.RoundToInt(Mathf.Max(longest, line.Length));
+                foreach (string line in Lines) longest = System.Math.Max(longest, line.Length);
                 return new Bounds(transform.position, new Vector3(longest * fontSize, Lines.Length * fontSize, 0));
             }
         }
