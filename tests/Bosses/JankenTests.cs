@@ -58,9 +58,9 @@ public class JankenTests : LevelTest
     public void Beats_holds_for_paper_on_rock_rock_on_scissors_scissors_on_paper_only()
     {
         var wins = new[] { (JankenChoice.Paper, JankenChoice.Rock), (JankenChoice.Rock, JankenChoice.Scissors), (JankenChoice.Scissors, JankenChoice.Paper) };
-        foreach (JankenChoice a in System.Enum.GetValues(typeof(JankenChoice)))
+        foreach (JankenChoice hand in System.Enum.GetValues(typeof(JankenChoice)))
         {
-            foreach (JankenChoice b in System.Enum.GetValues(typeof(JankenChoice))) Assert.Equal(System.Array.IndexOf(wins, (a, b)) >= 0, a.Beats(b));
+            foreach (JankenChoice other in System.Enum.GetValues(typeof(JankenChoice))) Assert.Equal(System.Array.IndexOf(wins, (hand, other)) >= 0, hand.Beats(other));
         }
     }
 
