@@ -255,9 +255,9 @@ public static class Scenes
         GameObject options = Obj("Options Menu", canvas, false);
         options.AddComponent<ResolutionController>();
         OptionsMenu optionsMenu = options.AddComponent<OptionsMenu>();
-        Selector<VolumeSlider>(options, "Master Volume", "OPTIONS_MASTER", 0, AudioVolumeType.Master);
-        Selector<VolumeSlider>(options, "Music Volume", "OPTIONS_MUSIC", -1, AudioVolumeType.Music);
-        Selector<VolumeSlider>(options, "Effects Volume", "OPTIONS_SFX", -2, AudioVolumeType.Sfx);
+        Slider<VolumeSlider>(options, "Master Volume", "OPTIONS_MASTER", 0, AudioVolumeType.Master);
+        Slider<VolumeSlider>(options, "Music Volume", "OPTIONS_MUSIC", -1, AudioVolumeType.Music);
+        Slider<VolumeSlider>(options, "Effects Volume", "OPTIONS_SFX", -2, AudioVolumeType.Sfx);
         Items<LanguageSelector>(options, "Language", -3, true, ("LANGUAGE_ENGLISH", "English"), ("LANGUAGE_SPANISH", "Spanish"));
         Items<DietSelector>(options, "Diet", -4, true, ("DIET_ONIGIRI", "Onigiri"), ("DIET_HAMBURGER", "Hamburger"));
         Items<ResolutionSelector>(options, "Resolution", -5, false, ("1920 x 1080", "1920 x 1080"));
@@ -270,12 +270,12 @@ public static class Scenes
         return options;
     }
 
-    private static void Selector<T>(GameObject parent, string name, string key, float y, AudioVolumeType type) where T : Component
+    private static void Slider<T>(GameObject parent, string name, string key, float y, AudioVolumeType type) where T : Component
     {
         GameObject go = Text(name, parent, key, y);
         Add<Slider>(go, "m_MaxValue", 10f, "m_WholeNumbers", true);
         go.AddComponent<OnSelectMakeSound>();
-        Add<VolumeSlider>(go, "type", type, "previewText", Add<TextMeshProUGUI>(Obj("Value", go), "m_text", "0"));
+        Add<T>(go, "type", type, "previewText", Add<TextMeshProUGUI>(Obj("Value", go), "m_text", "0"));
     }
 
     private static void Items<T>(GameObject parent, string name, float y, bool translate, params (string text, string value)[] items) where T : AbstractCustomSelector
