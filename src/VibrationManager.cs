@@ -47,7 +47,7 @@ public class VibrationManager : Singleton<VibrationManager>
             {
                 // Starting only drives the last active joystick. A keyboard-only player has none,
                 // and nothing happens.
-                var joystick = player.controllers.GetLastActiveController<Rewired.Joystick>() as Rewired.Joystick;
+                var joystick = player.controllers.GetLastActiveController<Rewired.Joystick>();
                 if (joystick != null && joystick.supportsVibration)
                 {
                     for (int i = 0; i < joystick.vibrationMotorCount; i++)
