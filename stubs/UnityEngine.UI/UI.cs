@@ -3,7 +3,6 @@
 // events, and the graphics (Image, Text) and layout parts the game sets. Nothing is drawn.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 

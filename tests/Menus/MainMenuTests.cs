@@ -1,6 +1,4 @@
 using System.IO;
-using Assets.Scripts.Manager;
-using Assets.Scripts.Save_System;
 using Headless;
 using Rewired;
 using TMPro;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Assets.Scripts.Manager;
 using Assets.Scripts.Translation;
-using Headless;
 using Rewired;
 using TMPro;
 using UnityEngine;

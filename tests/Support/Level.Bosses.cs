@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Headless;
 using Rewired;
-using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
 using static Kit;

@@ -2,7 +2,6 @@ using Headless;
 using Rewired;
 using UnityEngine;
 using Xunit;
-using static Kit;
 
 public class MotorbikeTests : LevelTest
 {
